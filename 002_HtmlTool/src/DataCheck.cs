@@ -1,0 +1,71 @@
+using System;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using UnityEngine.Networking;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Common.ParallelPipeline;
+/// <summary>
+/// Holds the callback that resumes startup once the data update finishes or fails; Check must run
+/// before any progress reaches the thresholds.
+/// </summary>
+public class DataCheck : X_SingletonMonoBehaviour<DataCheck>
+{
+    [SerializeField] Transform mesoutUiParent;
+    [SerializeField] GameObject messageProgress;
+
+    private GameObject _messageProgress;
+    private Action DataCheckOk;
+    void Start()
+    {
+    }
+
+    public void Check(Action action)
+    {
+        DataCheckOk = action;
+    }
+
+    public void SetDataProgress(float f)
+    {
+        if (_messageProgress != null)
+            _messageProgress.GetComponent<MessageProgress>().SetScrollFloat(f);
+        // Values above 1.4 count as done and negative values as failed; anything in between only
+        // moves the progress bar.
+        if (f > 1.4f)
+        {
+            DataUpdate(true);
+        }
+        else if (f < 0)
+        {
+            DataUpdate(false);
+        }
+    }
+
+    /// <summary>
+    /// The flag is not read here, so success and failure both resume the app the same way.
+    /// </summary>
+    public void DataUpdate(bool b)
+    {
+        DataCheckOk();
+    }
+
+    void InstDataCheck()
+    {
+        if (_messageProgress == null)
+        {
+            _messageProgress = Instantiate(messageProgress, mesoutUiParent);
+        }
+    }
+
+    void InstDataUpdateFailed()
+    {
+        // The user dismisses the failure message and startup then carries on anyway.
+        MesSet pMesSet = new MesSet("提示", "数据更新失败!");
+        pMesSet.contColor = Color.red;
+        X_SingletonMonoBehaviour<MesMgr>.Instance.CreateBt(pMesSet, () =>
+        {
+            DataCheckOk();
+        }, null);
+        Destroy(_messageProgress);
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// 模型光效
+/// </summary>
+public class ModelLight : SingletonMonoBehaviour<ModelLight> {
+
+    /// <summary>
+    /// 光效列表
+    /// </summary>
+    public GameObject content;
+
+
+
+    /// <summary>
+    /// 设置光圈是否可用
+    /// </summary>
+    /// <param name="b"></param>
+    public void SetLight(bool b) {
+        // Compares with activeInHierarchy, so under an inactive parent, passing true still calls
+        // SetActive(true) every time.
+        if (content.activeInHierarchy != b) {
+            content.SetActive(b);
+        }
+    }
+}
