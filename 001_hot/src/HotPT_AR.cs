@@ -13,7 +13,7 @@ namespace hot
         /// Passes the instance straight to __Hotfix_Start and adds no logic of its own.
         /// </summary>
         [ReplaceFunction]
-        static void Start(HotPT_AR pt_ar)
+        static void Start(PT_AR pt_ar)
         {
             __Hotfix_Start.Invoke(pt_ar);
         }

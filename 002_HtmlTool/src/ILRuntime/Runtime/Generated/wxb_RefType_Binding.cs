@@ -10,6 +10,19 @@ namespace ILRuntime.Runtime.Generated
 {
     unsafe partial class wxb_RefType_Binding
     {
+        /// <summary>Registers each binding as the redirection of the RefType overload with its argument count.</summary>
+        public static void Register(ILRuntime.Runtime.Enviorment.AppDomain app)
+        {
+            CLRRedirectionDelegate[] invoke = { TryInvokeMethod_39, TryInvokeMethod_40, TryInvokeMethod_41, TryInvokeMethod_42, TryInvokeMethod_43, TryInvokeMethod_44, TryInvokeMethod_45, TryInvokeMethod_46, TryInvokeMethodReturn_47, TryInvokeMethodReturn_48 };
+            for (int i = 0; i < invoke.Length; i++)
+            {
+                // TryInvokeMethod takes the name and 3..10 objects; TryInvokeMethodReturn the name and 0..1.
+                Type[] args = new Type[i < 8 ? i + 4 : i - 7];
+                for (int j = 0; j < args.Length; j++) args[j] = j == 0 ? typeof(string) : typeof(object);
+                app.RegisterCLRMethodRedirection(typeof(global::wxb.RefType).GetMethod(i < 8 ? "TryInvokeMethod" : "TryInvokeMethodReturn", args), invoke[i]);
+            }
+        }
+
         static StackObject* TryInvokeMethod_39(ILIntepreter __intp, StackObject* __esp, IList<object> __mStack, CLRMethod __method, bool isNewObj)
         {
             ILRuntime.Runtime.Enviorment.AppDomain __domain = __intp.AppDomain;
