@@ -2,9 +2,9 @@
 // 同库的 TaskExtensions、WaitForBackgroundThread、WaitForUpdate 已在应用里（TaskExtensions.cs），此处不重复。
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
-using System.Threading;
 using UnityEngine;
 
 /// <summary>
@@ -86,8 +86,8 @@ public class CoroutineAwaiter : INotifyCompletion
     internal static CoroutineAwaiter Run(IEnumerator routine)
     {
         var awaiter = new CoroutineAwaiter();
-        // 主线程上（有主线程同步上下文）立即开始，否则交给下一帧
-        if (SynchronizationContext.Current != null)
+        // 在主线程上立即开始，否则交给下一帧
+        if (EngineLoop.IsMainThread)
         {
             AwaitRunner.Get().StartCoroutine(awaiter.Drive(routine));
         }
@@ -98,24 +98,34 @@ public class CoroutineAwaiter : INotifyCompletion
         return awaiter;
     }
 
-    // 逐步推进 routine；它 yield 的东西（WaitForSeconds、嵌套协程等）交给引擎的协程处理
+    // 逐步推进 routine，嵌套的协程自己展开（其中的异常也交给 await）；
+    // 其余 yield 的东西（WaitForSeconds、AsyncOperation 等）交给引擎的协程处理
     IEnumerator Drive(IEnumerator routine)
     {
-        while (true)
+        var stack = new Stack<IEnumerator>();
+        stack.Push(routine);
+        while (stack.Count > 0)
         {
+            var top = stack.Peek();
             object current;
             try
             {
-                if (!routine.MoveNext())
+                if (!top.MoveNext())
                 {
-                    break;
+                    stack.Pop();
+                    continue;
                 }
-                current = routine.Current;
+                current = top.Current;
             }
             catch (Exception e)
             {
                 Finish(e);
                 yield break;
+            }
+            if (current is IEnumerator nested && !(current is CustomYieldInstruction))
+            {
+                stack.Push(nested);
+                continue;
             }
             yield return current;
         }

@@ -178,16 +178,13 @@ namespace DG.Tweening
     static class TweenRunner
     {
         static readonly List<Tween> tweens = new List<Tween>();
-        static bool hooked;
 
         internal static void Add(Tween t)
         {
             tweens.Add(t);
-            if (!hooked)
-            {
-                hooked = true;
-                EngineLoop.OnFrame += Update;
-            }
+            // 先退再订，保证只挂一次（EngineLoop.Reset 会清空 OnFrame）
+            EngineLoop.OnFrame -= Update;
+            EngineLoop.OnFrame += Update;
         }
 
         static void Update()
@@ -213,7 +210,6 @@ namespace DG.Tweening
             tweens.RemoveAll(t => t.IsKilled);
             if (tweens.Count == 0)
             {
-                hooked = false;
                 EngineLoop.OnFrame -= Update;
             }
         }

@@ -188,8 +188,19 @@ public class UniWebView : MonoBehaviour
             }
             else
             {
-                OnPageFinished?.Invoke(this, (int)request.responseCode, url);
+                OnPageFinished?.Invoke(this, StatusOf(request), url);
             }
         }
+    }
+
+    // 成功算 200；HTTP 错误的状态码取自 error（"HTTP/1.1 404 Not Found"）
+    static int StatusOf(UnityWebRequest request)
+    {
+        if (!request.isHttpError)
+        {
+            return 200;
+        }
+        var parts = (request.error ?? "").Split(' ');
+        return parts.Length > 1 && int.TryParse(parts[1], out int code) ? code : 500;
     }
 }
