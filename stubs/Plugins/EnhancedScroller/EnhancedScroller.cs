@@ -1,6 +1,7 @@
 // 替身：EnhancedUI 插件的 EnhancedScroller、EnhancedScrollerCellView、IEnhancedScrollerDelegate（非插件源码，按本应用的调用写成）
 // 视图形式：本物体带 ScrollRect（content 顶部锚定、pivot.y = 1）。只做竖直列表：向 Delegate 要格数与各格高度，
 // 按高度累加排版，只为视口内的格向 Delegate 要格子，移出视口的格子回收，GetCellView 先用回收的。
+// 格子预制体（如 cellViewPrefab）若放在视图里，应是不激活的物体，复制出的格子才激活。
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
