@@ -45,8 +45,7 @@ namespace UnityEngine
             float ny = h > 0 ? pos.y / h * 2f - 1f : 0f;
             float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
             Vector3 local = new Vector3(nx * tan * aspect, ny * tan, 1f);
-            Vector3 dir = SceneMath.Normalize(SceneMath.Rotate(transform.rotation, local));
-            return new Ray(transform.position, dir);
+            return new Ray(transform.position, transform.rotation * local);
         }
     }
 }

@@ -24,8 +24,8 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
         {
             hitInfo = new RaycastHit();
-            Vector3 dir = SceneMath.Normalize(direction);
-            if (dir.x == 0f && dir.y == 0f && dir.z == 0f)
+            Vector3 dir = direction.normalized;
+            if (dir == Vector3.zero)
                 return false;
             bool found = false;
             foreach (BoxCollider box in BoxCollider.All())
@@ -60,8 +60,9 @@ namespace UnityEngine
             if (Mathf.Abs(s.x) < 1e-9f || Mathf.Abs(s.y) < 1e-9f || Mathf.Abs(s.z) < 1e-9f)
                 return false;
             Quaternion r = t.rotation;
-            Vector3 o = SceneMath.InverseRotate(r, origin - t.position);
-            Vector3 d = SceneMath.InverseRotate(r, dir);
+            Quaternion inv = Quaternion.Inverse(r);
+            Vector3 o = inv * (origin - t.position);
+            Vector3 d = inv * dir;
             float[] oo = { o.x / s.x - box.center.x, o.y / s.y - box.center.y, o.z / s.z - box.center.z };
             float[] dd = { d.x / s.x, d.y / s.y, d.z / s.z };
             float[] half = { Mathf.Abs(box.size.x) * 0.5f, Mathf.Abs(box.size.y) * 0.5f, Mathf.Abs(box.size.z) * 0.5f };
@@ -98,7 +99,7 @@ namespace UnityEngine
                 return false;
             dist = tMin;
             Vector3 n = new Vector3(axis == 0 ? sign / s.x : 0f, axis == 1 ? sign / s.y : 0f, axis == 2 ? sign / s.z : 0f);
-            normal = SceneMath.Normalize(SceneMath.Rotate(r, n));
+            normal = (r * n).normalized;
             return true;
         }
     }

@@ -55,14 +55,10 @@ namespace UnityEngine
                 bounds = new Bounds(Vector3.zero, Vector3.zero);
                 return;
             }
-            Vector3 min = m_Vertices[0];
-            Vector3 max = m_Vertices[0];
+            Bounds b = new Bounds(m_Vertices[0], Vector3.zero);
             foreach (Vector3 v in m_Vertices)
-            {
-                min = new Vector3(Mathf.Min(min.x, v.x), Mathf.Min(min.y, v.y), Mathf.Min(min.z, v.z));
-                max = new Vector3(Mathf.Max(max.x, v.x), Mathf.Max(max.y, v.y), Mathf.Max(max.z, v.z));
-            }
-            bounds = new Bounds((min + max) * 0.5f, max - min);
+                b.Encapsulate(v);
+            bounds = b;
         }
     }
 

@@ -19,7 +19,7 @@ namespace UnityEngine.XR.ARFoundation
     }
 
     /// <summary>
-    /// 启用时开始检查；下一帧：支持则 Ready，否则 Unsupported；再一帧 Ready 变 SessionTracking。停用时回到 Ready。
+    /// 启用时开始检查；下一帧：支持则 Ready，否则 Unsupported；再一帧 Ready 变 SessionTracking。停用时回到 Ready，销毁时回到 None。
     /// </summary>
     public class ARSession : MonoBehaviour
     {
@@ -32,8 +32,7 @@ namespace UnityEngine.XR.ARFoundation
 
         void OnEnable()
         {
-            if (state < ARSessionState.Ready)
-                state = ARSessionState.CheckingAvailability;
+            state = ARSessionState.CheckingAvailability;
         }
 
         void Update()
@@ -48,6 +47,11 @@ namespace UnityEngine.XR.ARFoundation
         {
             if (state > ARSessionState.Ready)
                 state = ARSessionState.Ready;
+        }
+
+        void OnDestroy()
+        {
+            state = ARSessionState.None;
         }
     }
 
@@ -69,6 +73,8 @@ namespace UnityEngine.XR.ARFoundation
         {
             if (m_Camera == null)
                 m_Camera = GetComponentInChildren<Camera>();
+            if (trackablesParent != null)
+                return;
             GameObject go = new GameObject("Trackables");
             go.transform.SetParent(transform, false);
             trackablesParent = go.transform;
