@@ -43,11 +43,8 @@ namespace UnityEngine.EventSystems
         public int pointerId { get; set; } = -1;     // -1 = 鼠标左键，触摸时为 fingerId
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
-        public bool dragging { get; set; }
         public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
 
         public bool IsPointerMoving()
         {
@@ -68,14 +65,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return s_Systems.Count > 0 ? s_Systems[0] : null; }
-            set
-            {
-                if (value != null)
-                {
-                    s_Systems.Remove(value);
-                    s_Systems.Insert(0, value);
-                }
-            }
         }
 
         public GameObject currentSelectedGameObject
@@ -220,20 +209,10 @@ namespace UnityEngine.EventSystems
                 {
                     data.pointerEnter = target;
                 }
-                data.pointerPress = target;
-                data.pressPosition = data.position;
             }
             else if (functor == (Delegate)s_Exit)
             {
                 data.pointerEnter = null;
-            }
-            else if (functor == (Delegate)s_BeginDrag)
-            {
-                data.dragging = true;
-            }
-            else if (functor == (Delegate)s_EndDrag)
-            {
-                data.dragging = false;
             }
             var es = EventSystem.current;
             if (es != null)

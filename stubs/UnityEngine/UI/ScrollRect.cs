@@ -1,6 +1,4 @@
-// 替身：Unity UI 的 ScrollRect（非 Unity 源码，按本应用及插件替身的调用写成；拖动、回弹、惯性用简单算术）
-using System;
-using UnityEngine.Events;
+// 替身：Unity UI 的 ScrollRect（非 Unity 源码，按本应用及插件替身的调用写成；拖动内容、回弹、惯性用简单算术）
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -10,9 +8,6 @@ namespace UnityEngine.UI
     {
         public enum MovementType { Unrestricted, Elastic, Clamped }
 
-        [Serializable]
-        public class ScrollRectEvent : UnityEvent<Vector2> { }
-
         [SerializeField] private RectTransform m_Content;
         [SerializeField] private RectTransform m_Viewport;
         [SerializeField] private bool m_Horizontal = true;
@@ -21,7 +16,6 @@ namespace UnityEngine.UI
         [SerializeField] private float m_Elasticity = 0.1f;
         [SerializeField] private bool m_Inertia = true;
         [SerializeField] private float m_DecelerationRate = 0.135f;
-        [SerializeField] private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
 
         private Vector2 m_Velocity;
         private bool m_Dragging;
@@ -31,41 +25,11 @@ namespace UnityEngine.UI
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
         public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
-        public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
-        public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
-        public MovementType movementType { get { return m_MovementType; } set { m_MovementType = value; } }
         public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-        public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         private RectTransform ViewRect
         {
             get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; }
-        }
-
-        public Vector2 normalizedPosition
-        {
-            get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); }
-            set { SetNormalized(value.x, 0); SetNormalized(value.y, 1); }
-        }
-
-        /// <summary>0 = 最左，1 = 最右。</summary>
-        public float horizontalNormalizedPosition
-        {
-            get { return GetNormalized(0); }
-            set { SetNormalized(value, 0); }
-        }
-
-        /// <summary>0 = 最底，1 = 最顶。</summary>
-        public float verticalNormalizedPosition
-        {
-            get { return GetNormalized(1); }
-            set { SetNormalized(value, 1); }
-        }
-
-        public virtual void StopMovement()
-        {
-            m_Velocity = Vector2.zero;
         }
 
         public virtual void OnBeginDrag(PointerEventData eventData)
@@ -124,7 +88,15 @@ namespace UnityEngine.UI
                     {
                         // 回弹到边界
                         float speed = m_Velocity[axis];
-                        pos[axis] = SmoothDamp(pos[axis], pos[axis] + offset[axis], ref speed, m_Elasticity, dt);
+                        if (Mathf.Abs(offset[axis]) < 0.5f)
+                        {
+                            pos[axis] += offset[axis];
+                            speed = 0f;
+                        }
+                        else
+                        {
+                            pos[axis] = SmoothDamp(pos[axis], pos[axis] + offset[axis], ref speed, m_Elasticity, dt);
+                        }
                         m_Velocity[axis] = Mathf.Abs(speed) < 1f ? 0f : speed;
                     }
                     else if (m_Inertia)
@@ -149,11 +121,7 @@ namespace UnityEngine.UI
                 var newVelocity = (m_Content.anchoredPosition - m_PrevPosition) / dt;
                 m_Velocity = Vector2.Lerp(m_Velocity, newVelocity, dt * 10f);
             }
-            if (m_Content.anchoredPosition != m_PrevPosition)
-            {
-                m_PrevPosition = m_Content.anchoredPosition;
-                m_OnValueChanged.Invoke(normalizedPosition);
-            }
+            m_PrevPosition = m_Content.anchoredPosition;
         }
 
         private void SetContentAnchoredPosition(Vector2 pos)
@@ -221,43 +189,6 @@ namespace UnityEngine.UI
                 else if (minY > v.yMin) offset.y = v.yMin - minY;
             }
             return offset;
-        }
-
-        private float GetNormalized(int axis)
-        {
-            if (m_Content == null)
-            {
-                return 0f;
-            }
-            var c = ContentBounds();
-            var v = ViewRect.rect;
-            float cMin = axis == 0 ? c.xMin : c.yMin, vMin = axis == 0 ? v.xMin : v.yMin;
-            float hidden = (axis == 0 ? c.width - v.width : c.height - v.height);
-            if (hidden <= 0.001f)
-            {
-                return vMin > cMin ? 1f : 0f;
-            }
-            return (vMin - cMin) / hidden;
-        }
-
-        private void SetNormalized(float value, int axis)
-        {
-            if (m_Content == null)
-            {
-                return;
-            }
-            var c = ContentBounds();
-            var v = ViewRect.rect;
-            float cMin = axis == 0 ? c.xMin : c.yMin, vMin = axis == 0 ? v.xMin : v.yMin;
-            float hidden = (axis == 0 ? c.width - v.width : c.height - v.height);
-            var pos = m_Content.anchoredPosition;
-            float target = pos[axis] + (vMin - value * hidden) - cMin;
-            if (Mathf.Abs(pos[axis] - target) > 0.01f)
-            {
-                pos[axis] = target;
-                m_Content.anchoredPosition = pos;
-                m_Velocity[axis] = 0f;
-            }
         }
 
         private static float RubberDelta(float overStretching, float viewSize)
