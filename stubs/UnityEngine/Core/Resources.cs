@@ -104,6 +104,7 @@ namespace UnityEngine
         internal readonly Dictionary<string, string[]> m_Deps = new Dictionary<string, string[]>();
         public string[] GetAllDependencies(string bundle) { return m_Deps.TryGetValue(bundle, out var d) ? d : new string[0]; }
         public string[] GetAllAssetBundles() { return m_Deps.Keys.ToArray(); }
+        public string[] GetAllAssetBundlesWithVariant() { return new string[0]; }
     }
 
     public class AssetBundleCreateRequest : AsyncOperation
@@ -187,6 +188,7 @@ namespace UnityEngine
             m_Loaded[key] = asset;
             return asset;
         }
+        public Object[] LoadAllAssets() { return GetAllAssetNames().Select(n => LoadAsset(n)).ToArray(); }
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object { return LoadAssetAsync(name, typeof(T)); }
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {
