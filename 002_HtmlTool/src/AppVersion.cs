@@ -1,11 +1,6 @@
 using System;
 using UnityEngine;
-using Mogo.Util;
-using Mogo.FSM;
 using Newtonsoft.Json;
-using Debug = Mogo.Util.Debug;
-using Quobject.SocketIoClientDotNet.Client;
-using Mogo.Game;
 public class AppVersion : X_SingletonMonoBehaviour<AppVersion>
 {
     //动态下载版本号

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using ICSharpCode.SharpZipLib.Checksums;
-using ICSharpCode.SharpZipLib.Zip;
 
 public class BundleUpdateJson
 {

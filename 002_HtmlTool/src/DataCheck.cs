@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Common.ParallelPipeline;
 /// <summary>
 /// Holds the callback that resumes startup once the data update finishes or fails; Check must run
 /// before any progress reaches the thresholds.

@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using Pellemex.Tools;
 
 /// <summary>
 /// Shared shop state kept in static fields, so every scene and list reads the same city, cart and

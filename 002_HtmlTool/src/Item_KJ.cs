@@ -1,4 +1,3 @@
-using RotaryHeart.Lib.SerializableDictionary;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

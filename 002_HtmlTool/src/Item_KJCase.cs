@@ -45,7 +45,7 @@ public class Item_KJCase : MonoBehaviour
         authorB.onClick.RemoveAllListeners();
     }
 
-    public void Init(kanjiacase kanjiacase, Action<float> action)
+    public void Init(kanjiacase kanjiacase, Action<float> action = null)
     {
         // A null case or the same d_id as the one shown is ignored, so re-binding a recycled row
         // does not reload its image or resize it.

@@ -4,7 +4,6 @@ using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using UnityEngine;
-using ICSharpCode.SharpZipLib.Zip;
 
 public class JHTablesList
 {

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using DG.Tweening;
 using HtmlTool;
 using IL;
-using Tang;
-using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

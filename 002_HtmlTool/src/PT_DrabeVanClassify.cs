@@ -3,7 +3,6 @@ using DG.Tweening.Core;
 using DG.Tweening.Plugins.Options;
 using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
-using ICSharpCode.SharpZipLib.Zip;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -74,7 +74,7 @@ public class PageScrollDisplay : MonoBehaviour
             if (item.Key == null)
                 continue;
             var path = item.Key;
-            pageObj.GetComponent<Item_PageScrollWeb>().Init(item.Key, _action: _action, photoId: item.Value);
+            pageObj.GetComponent<Item_PageScrollWeb>().Init(item.Key, _actUrl: _action, _url: item.Value);
         }
     }
     public async void Init(List<string> urls, Action<string> _action = null)
@@ -90,7 +90,7 @@ public class PageScrollDisplay : MonoBehaviour
             if (urls[i] == null) 
                 continue;
             var path = urls[i];
-            pageObj.GetComponent<Item_PageScrollWeb>().Init(urls[i], _action: _action, photoId: null);
+            pageObj.GetComponent<Item_PageScrollWeb>().Init(urls[i], _actUrl: _action, _url: null);
         }
     }
 

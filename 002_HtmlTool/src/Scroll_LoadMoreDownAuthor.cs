@@ -67,7 +67,7 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 		item_KJAuthor.Init(mauthorcompany);
 		item_KJAuthorMes.Init(mauthorcompany, null);
 	}
-	public void Init(kanjiacase _kanjiacase , authorPcaseL _kanjia,Action action)
+	public void Init(kanjiacase _kanjiacase , authorPcaseL _kanjia,Action action = null)
 	{
 		mkanjiacase = _kanjiacase;
 
@@ -101,7 +101,7 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 		isInit = false;
 	}
 
-	public void Init(kanjiacase _kanjiacase, authorCcaseL _kanjia, Action action)
+	public void Init(kanjiacase _kanjiacase, authorCcaseL _kanjia, Action action = null)
 	{
 		mkanjiacase = _kanjiacase;
 

@@ -39,7 +39,7 @@ public class Scroll_LoadMoreDownSA : MonoBehaviour {
     {
     }
 
-    public void Init(List<ralviliomes> _ralvilionewtext,Action action)
+    public void Init(List<ralviliomes> _ralvilionewtext,Action action = null)
     {
         if (_ralvilionewtext == null)
             return;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEventSys;
+using static UnityEventSys;
 /// <summary>
 /// Scrolling menu that lists every category except the selected one, with negative ids as built-in
 /// entries such as "all".

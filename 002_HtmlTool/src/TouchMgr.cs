@@ -1,5 +1,4 @@
 using UnityEngine;
-using FrameKit.XPool;
 
 /// <summary>
 /// Turns the touch count into a flag that only changes on an edge and forwards it to ARMgr scale

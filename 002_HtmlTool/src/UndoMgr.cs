@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
-using FrameKit.XPool;
 
 public class UndoMgr :X_SingletonMonoBehaviour<UndoMgr>
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using FrameKit.XPool;
 
 public class UniWebMgr:X_SingletonMonoBehaviour<UniWebMgr>
 {

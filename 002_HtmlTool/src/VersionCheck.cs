@@ -72,7 +72,7 @@ public class VersionCheck : X_SingletonMonoBehaviour<VersionCheck>
             var isInStream = false;
             if (File.Exists(saveP + apkN))
             {
-                var md5 = RectTool.GetMD5HashFromFile(saveP + apkN);
+                var md5 = BundleSys.GetMD5HashFromFile(saveP + apkN);
                 if (AppVersion.appSeting.newVersionMD5_Android == md5)
                 {
                     isInStream = true;
@@ -116,7 +116,7 @@ public class VersionCheck : X_SingletonMonoBehaviour<VersionCheck>
                     catch
                     {
                     }
-                    var downloadedMd5 = File.Exists(saveP + apkN) ? RectTool.GetMD5HashFromFile(saveP + apkN) : null;
+                    var downloadedMd5 = File.Exists(saveP + apkN) ? BundleSys.GetMD5HashFromFile(saveP + apkN) : null;
                     if (AppVersion.appSeting.newVersionMD5_Android != downloadedMd5)
                     {
                         try

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using FurnitureMode;
+using static FurnitureMode;
 using SQLite4Unity3d;
 using System.Linq;
 using UnityEngine;

@@ -50,11 +50,11 @@ public class X_UIDo : MonoBehaviour
         // Reuses one enter options object, so a later UISetB call overwrites the earlier values.
         if (_uIEnterMes != null)
         {
-            _uIEnterMes.SetMes(openLaterTime, bDel, bEnabled, resetInit);
+            _uIEnterMes.SetMes(openLaterTime, false, bDel, bEnabled, resetInit);
         }
         else
         {
-            _uIEnterMes = new X_UIEnterMes(openLaterTime, bDel, bEnabled, resetInit);
+            _uIEnterMes = new X_UIEnterMes(openLaterTime, false, bDel, bEnabled, resetInit);
         }
         return this;
     }

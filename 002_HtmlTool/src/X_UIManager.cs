@@ -24,7 +24,7 @@ public class X_UIManager : X_Singleton<X_UIManager> {
     /// <param name="hierarchy">X_UIHierarchyType</param>
     /// <param name="uIMoveType">X_UIMoveType</param>
     /// <param name="action">回调当前UI</param>
-    public void OpenUI(string szName, X_UIAnchorType anchor, X_UIHierarchyType hierarchy, X_UIMoveType uIMoveType, System.Action<X_UIBase> action)
+    public void OpenUI(string szName, X_UIAnchorType anchor, X_UIHierarchyType hierarchy, X_UIMoveType uIMoveType = X_UIMoveType.None, System.Action<X_UIBase> action = null)
     {
         // An empty name reports null without loading. If the callback is null, an empty name goes
         // on to the normal open path.

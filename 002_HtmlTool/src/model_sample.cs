@@ -1,4 +1,3 @@
-using Foundation.ObjectPool;
 using SQLite4Unity3d;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using IL;
 using Newtonsoft.Json;
 using SQLite4Unity3d;
-using Tang;
 
 //生活家详情本地存储
 public class shjarticlet
