@@ -10,7 +10,7 @@ public class model_cart // 购物车
     /// The key has no AutoIncrement, so callers must set a unique cart_id before inserting. A
     /// duplicate id makes a plain insert fail.
     /// </summary>
-    [SQLite4Unity3d.PrimaryKey, SQLite4Unity3d.NotNull]
+    [PrimaryKey, NotNull]
     public Int32 cart_id // 购物车编号 primary key 不能为空
     {
         get;
@@ -110,8 +110,8 @@ public class model_category
     /// <summary>
     /// The key is assigned by the caller, as with the other records.
     /// </summary>
-    [SQLite4Unity3d.PrimaryKey]
-    [SQLite4Unity3d.NotNull]
+    [PrimaryKey]
+    [NotNull]
     public int category_id { get; set; }
     public string category_name { get; set; }
     /// <summary>
@@ -136,7 +136,7 @@ public class model_client_conf
     /// <summary>
     /// Also used for paging, so the order of ids matters to readers.
     /// </summary>
-    [SQLite4Unity3d.PrimaryKey, SQLite4Unity3d.NotNull]
+    [PrimaryKey, NotNull]
     public Int32 conf_id // 编号，或者索引，专用于分页
     {
         get;

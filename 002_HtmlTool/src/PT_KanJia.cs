@@ -196,7 +196,7 @@ public class kanjiamest
     /// id is the table's primary key, so saving two records with the same id conflicts; it must be
     /// set before the record is stored.
     /// </summary>
-    [SQLite4Unity3d.NotNull, SQLite4Unity3d.PrimaryKey]
+    [NotNull, PrimaryKey]
     public String id { get { return _id; } set { _id = value; } }
 
     /// <summary>

@@ -14,7 +14,7 @@ public class ralvilionewtextmest
     /// This is the SQLite row key, so ids must be unique per table; inserting a duplicate id
     /// conflicts with the existing row.
     /// </summary>
-    [SQLite4Unity3d.PrimaryKey, SQLite4Unity3d.NotNull]
+    [PrimaryKey, NotNull]
     public int id
     {
         get

@@ -1,7 +1,4 @@
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins;
-using DG.Tweening.Plugins.Options;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -14,7 +14,7 @@ public class shjarticlet
     /// article_id is the row key, not id; it must be non-null and unique, and saving the same
     /// article again hits the existing row.
     /// </summary>
-    [SQLite4Unity3d.NotNull, SQLite4Unity3d.PrimaryKey]
+    [NotNull, PrimaryKey]
     public string article_id
     {
         get
