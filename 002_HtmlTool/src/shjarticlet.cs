@@ -1,7 +1,6 @@
 using IL;
 using Newtonsoft.Json;
 using SQLite4Unity3d;
-using Tang;
 
 //生活家详情本地存储
 public class shjarticlet
@@ -15,7 +14,7 @@ public class shjarticlet
     /// article_id is the row key, not id; it must be non-null and unique, and saving the same
     /// article again hits the existing row.
     /// </summary>
-    [SQLite4Unity3d.NotNull, SQLite4Unity3d.PrimaryKey]
+    [NotNull, PrimaryKey]
     public string article_id
     {
         get
