@@ -93,7 +93,7 @@ public class AssetBundleDes
         byte[] buffer = new byte[data.Length];
         MemoryStream stream = new MemoryStream(data);
         CryptoStream stream2 = new CryptoStream(stream, algorithm.CreateDecryptor(), CryptoStreamMode.Read);
-        stream2.Read(buffer, 0, buffer.Length);
+        stream2.ReadAtLeast(buffer, buffer.Length, false);
         stream2.Close();
         stream.Close();
         return buffer;

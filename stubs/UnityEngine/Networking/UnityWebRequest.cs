@@ -31,7 +31,7 @@ namespace UnityEngine.Networking
             AutomaticDecompression = DecompressionMethods.All,
         });
 
-        readonly string url;
+        public string url { get; }
         readonly string method;
         readonly byte[] body;
         readonly string contentType;

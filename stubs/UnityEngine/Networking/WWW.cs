@@ -55,6 +55,12 @@ namespace UnityEngine
             }
         }
 
+        // 没有声音：按下载的文件名给一段空的声音
+        public AudioClip GetAudioClip()
+        {
+            return AudioClip.Create(System.IO.Path.GetFileNameWithoutExtension(request.url), 0, 1, 44100, false);
+        }
+
         public void Dispose()
         {
             request.Dispose();

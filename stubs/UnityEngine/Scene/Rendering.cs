@@ -23,6 +23,13 @@ namespace UnityEngine
     {
     }
 
+    // 没有动画数据：Play 只记下在播放
+    public class Animation : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+        public bool Play() { isPlaying = true; return true; }
+    }
+
     public class MeshFilter : Component
     {
         public Mesh mesh;

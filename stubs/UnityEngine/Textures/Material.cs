@@ -29,7 +29,7 @@ namespace UnityEngine
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
-        readonly Shader shader;
+        public Shader shader { get; set; }
 
         public Material(Shader shader)
         {

@@ -9,6 +9,8 @@ namespace UnityEngine.UI
     {
         [SerializeField] protected Color m_Color = Color.white;
 
+        public virtual Material material { get; set; }
+
         public virtual Color color
         {
             get { return m_Color; }
