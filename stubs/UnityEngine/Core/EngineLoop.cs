@@ -176,6 +176,9 @@ namespace UnityEngine
             c.OnDestroyInternal();
         }
 
+        // 场景中的根物体（宿主的 dump 用）
+        public static GameObject[] SceneRoots() { return GameObject.s_Live.Where(g => !g.m_Destroyed && g.transform.parent == null).ToArray(); }
+
         // 测试用：销毁场景中的全部物体并清空队列
         public static void Reset()
         {
@@ -202,5 +205,15 @@ namespace UnityEngine
             }
             public override SynchronizationContext CreateCopy() { return this; }
         }
+    }
+}
+
+namespace UnityEngine
+{
+    static class EngineInit
+    {
+        // Unity 的运行时带着 GB2312 等代码页；.NET 要先登记
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void Init() { System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance); }
     }
 }

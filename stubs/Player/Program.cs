@@ -1,0 +1,88 @@
+// 宿主程序：代替 Unity 播放器。命令（每行一条，来自标准输入）：
+//   click <路径或文字>    type <路径或文字> <文字>    key <KeyCode>    wait <秒>    dump    quit
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+    static int Main()
+    {
+        Host.Prepare();
+        EngineLoop.FrameTime = 0f;
+        EngineLoop.Attach();
+        Host.Boot();
+
+        var commands = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                commands.Add(line);
+            }
+            commands.CompleteAdding();
+        }) { IsBackground = true }.Start();
+
+        var clock = Stopwatch.StartNew();
+        double waitUntil = 0;
+        while (!Application.QuitRequested)
+        {
+            if (clock.Elapsed.TotalSeconds >= waitUntil && commands.TryTake(out var cmd))
+            {
+                waitUntil = Run(cmd.Trim(), clock.Elapsed.TotalSeconds);
+            }
+            else if (commands.IsCompleted && clock.Elapsed.TotalSeconds >= waitUntil)
+            {
+                break;
+            }
+            double start = clock.Elapsed.TotalMilliseconds;
+            EngineLoop.Step();
+            int rest = (int)(1000.0 / 60 - (clock.Elapsed.TotalMilliseconds - start));
+            if (rest > 0)
+            {
+                Thread.Sleep(rest);
+            }
+        }
+        return 0;
+    }
+
+    static double Run(string cmd, double now)
+    {
+        string[] parts = cmd.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0)
+        {
+            return now;
+        }
+        string arg = parts.Length > 1 ? parts[1] : "";
+        switch (parts[0])
+        {
+            case "click":
+                Host.Click(arg);
+                break;
+            case "type":
+                int i = arg.LastIndexOf(' ');
+                Host.Type(i < 0 ? arg : arg.Substring(0, i), i < 0 ? "" : arg.Substring(i + 1));
+                break;
+            case "key":
+                Input.PressKey(Enum.Parse<KeyCode>(arg, true));
+                break;
+            case "wait":
+                return now + double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+            case "dump":
+                Console.WriteLine("---- dump ----");
+                Console.Write(Host.Dump());
+                Console.WriteLine("--------------");
+                break;
+            case "quit":
+                Application.Quit();
+                break;
+            default:
+                Console.WriteLine("commands: click <path|text>, type <path|text> <text>, key <KeyCode>, wait <s>, dump, quit");
+                break;
+        }
+        return now;
+    }
+}
