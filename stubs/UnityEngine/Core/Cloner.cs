@@ -50,6 +50,7 @@ namespace UnityEngine
             {
                 var copy = (Object)typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(original, null);
                 copy.name = original.name + "(Clone)";
+                copy.OnCloned();
                 return copy;
             }
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);

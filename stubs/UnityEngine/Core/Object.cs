@@ -48,6 +48,8 @@ namespace UnityEngine
         }
 
         internal virtual void OnDestroyInternal() { m_Destroyed = true; }
+        // Instantiate 复制资源后调用：各资源自己复制其数据
+        internal virtual void OnCloned() { }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return Instantiate(original, parent, false); }

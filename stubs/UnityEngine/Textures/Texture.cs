@@ -38,6 +38,8 @@ namespace UnityEngine
         // 每像素 4 字节 RGBA
         internal byte[] pixels;
 
+        internal override void OnCloned() { pixels = (byte[])pixels?.Clone(); }
+
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
         {
         }
