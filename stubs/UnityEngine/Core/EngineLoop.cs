@@ -86,7 +86,7 @@ namespace UnityEngine
             {
                 if (d.time > Time.time) continue;
                 s_Destroys.Remove(d);
-                if (d.obj) DestroyNow(d.obj);
+                if (d.obj) Safe(() => DestroyNow(d.obj));
             }
             Input.EndFrame();
         }
@@ -171,8 +171,8 @@ namespace UnityEngine
         static void DestroyComponent(Component c)
         {
             if (c.m_Destroyed) return;
-            if (!c.gameObject.m_IsAsset) Lifecycle.Destroyed(c);
-            c.gameObject.m_Components.Remove(c);
+            if (c.m_GameObject != null && !c.m_GameObject.m_IsAsset) Lifecycle.Destroyed(c);
+            c.m_GameObject?.m_Components.Remove(c);
             c.OnDestroyInternal();
         }
 

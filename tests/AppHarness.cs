@@ -1,0 +1,74 @@
+extern alias server;
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// 测试的宿主：一个本地服务器替身（端口 5090），一个数据目录；每个测试从 X_Main 起重新启动应用
+public sealed class ServerFixture : IDisposable
+{
+    public const string Port = "5090";
+    readonly Microsoft.AspNetCore.Builder.WebApplication server;
+
+    public ServerFixture()
+    {
+        Environment.SetEnvironmentVariable("STUB_SERVER_PORT", Port);
+        Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", "http://127.0.0.1:" + Port);
+        Application.DataRoot = Path.Combine(Path.GetTempPath(), "htmltool-tests-" + Environment.ProcessId);
+        server = server::StubServer.Create(new string[0]);
+        server.StartAsync().Wait();
+    }
+
+    public void Dispose()
+    {
+        server.StopAsync().Wait();
+        try { Directory.Delete(Application.DataRoot, true); } catch (IOException) { }
+    }
+}
+
+[CollectionDefinition("app")]
+public class AppCollection : ICollectionFixture<ServerFixture>
+{
+}
+
+public static class App
+{
+    // 重新启动：清掉上一个测试的场景；fresh 时连同上次运行留下的文件一起清掉（第一次安装）
+    public static void Boot(bool fresh = true)
+    {
+        EngineLoop.Reset();
+        Application.SetInternetReachability(null);
+        if (fresh)
+        {
+            foreach (var d in new[] { Application.persistentDataPath, Application.temporaryCachePath })
+            {
+                Directory.Delete(d, true);
+            }
+            PlayerPrefs.DeleteAll();
+        }
+        Host.Prepare();
+        EngineLoop.FrameTime = 1f / 30f;
+        EngineLoop.Attach();
+        Host.Boot();
+    }
+
+    public static void Until(Func<bool> done, float seconds = 30f)
+    {
+        Assert.True(EngineLoop.RunUntil(done, seconds), "timed out");
+    }
+
+    public static void Wait(float seconds) { float end = Time.time + seconds; EngineLoop.RunUntil(() => Time.time >= end, 60f); }
+
+    public static GameObject Find(string target) { return Host.Find(target); }
+
+    // 激活的界面上显示的全部文字
+    public static string[] Texts(GameObject root = null)
+    {
+        var roots = root != null ? new[] { root } : EngineLoop.SceneRoots();
+        return roots.SelectMany(r => r.GetComponentsInChildren<Text>()).Select(t => t.text).Where(t => !string.IsNullOrEmpty(t)).ToArray();
+    }
+}
