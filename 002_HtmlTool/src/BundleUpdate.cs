@@ -157,7 +157,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
         {
             jdLocalFileUpdating.id = jdServerFile.id;
             jdLocalFileUpdating.mainfest = jdServerFile.mainfest;
-            jdLocalFileUpdating.version_ios = jdServerFile.version_ios;
+            jdLocalFileUpdating.version_android = jdServerFile.version_android;
             if (isDownLoaded)
             {
                 jdLocalFileUpdating.updated = true;
@@ -317,9 +317,9 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
         if (!BundleSys.CompareVersion(clientVersion, serverVersion, 1)) return;
         if (BundleSys.CompareVersion(clientVersion, serverVersion, -1)) return;
 
-        if (jdServerFile.scripts_ios != null)
+        if (jdServerFile.scripts_android != null)
         {
-            CheckRes(jdLocalFile.scripts_ios, jdServerFile.scripts_ios, ref NeedDownSFiles);
+            CheckRes(jdLocalFile.scripts_android, jdServerFile.scripts_android, ref NeedDownSFiles);
         }
         CheckRes(LocalBundleVersion, ServerBundleVersion, ref NeedDownFiles);
         NeedUpdateLocalVersionFile = NeedDownFiles.Count > 0 || NeedDownSFiles.Count > 0;
