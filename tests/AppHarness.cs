@@ -8,14 +8,18 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// 测试的宿主：一个本地服务器替身（端口 5090），一个数据目录；每个测试从 X_Main 起重新启动应用
+// 测试的宿主：一个本地服务器替身（空闲端口），一个数据目录；每个测试从 X_Main 起重新启动应用
 public sealed class ServerFixture : IDisposable
 {
-    public const string Port = "5090";
+    public static string Port;
     readonly Microsoft.AspNetCore.Builder.WebApplication server;
 
     public ServerFixture()
     {
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString();
+        probe.Stop();
         Environment.SetEnvironmentVariable("STUB_SERVER_PORT", Port);
         Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", "http://127.0.0.1:" + Port);
         Application.DataRoot = Path.Combine(Path.GetTempPath(), "htmltool-tests-" + Environment.ProcessId);
