@@ -146,6 +146,8 @@ namespace UnityEngine
             if (obj.m_Destroyed) return;
             if (obj is GameObject go)
             {
+                // 与 Unity 相同：先对整棵树调用 OnDisable，再逐个销毁
+                if (!go.m_IsAsset) foreach (var mb in go.GetComponentsInChildren<MonoBehaviour>(true)) Lifecycle.Disable(mb);
                 foreach (var ch in go.transform.m_Children.ToArray()) DestroyNow(ch.gameObject);
                 foreach (var c in go.m_Components.ToArray()) if (!(c is Transform)) DestroyComponent(c);
                 var p = go.transform.m_Parent;

@@ -280,7 +280,7 @@ namespace UnityEngine
             }
         }
 
-        static void Disable(MonoBehaviour mb)
+        internal static void Disable(MonoBehaviour mb)
         {
             if (mb.m_OnEnabled)
             {
