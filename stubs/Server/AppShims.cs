@@ -6,15 +6,6 @@ namespace UnityEngine
 {
 }
 
-// BundleUpdateJson.cs 原有的 SharpZipLib using（未使用）；应用去掉这两行后此处可删
-namespace ICSharpCode.SharpZipLib.Checksums
-{
-}
-
-namespace ICSharpCode.SharpZipLib.Zip
-{
-}
-
 /// <summary>
 /// BundleSys 调用的 string 扩展（应用里在 GameObjectEx）
 /// </summary>
