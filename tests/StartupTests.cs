@@ -1,8 +1,12 @@
+extern alias server;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // 启动：闪屏、资源包更新、热更 DLL、核心包、数据同步、首页与首次的偏好向导
@@ -47,5 +51,112 @@ public class StartupTests
         {
             Assert.Equal(f.Value, File.GetLastWriteTimeUtc(f.Key));
         }
+    }
+
+    [Fact]
+    public void SplashProgressFillsAndSkipClosesIt()
+    {
+        App.Boot(true);
+        App.Until(() => UISplash.Instance != null);
+        var splash = UISplash.Instance.transform;
+        var skip = splash.Find("Splash/SkipB").gameObject;
+        App.Until(() => skip.activeInHierarchy);
+        // 进度条走到头后自己收起（后来的进度不被忽略）
+        var bar = splash.Find("Splash/UpdateS");
+        App.Until(() => !bar.gameObject.activeSelf, 2f);
+        Assert.Equal(1f, bar.GetComponent<Scrollbar>().size);
+        // 图片轮播还没放完，点“跳过”即关掉闪屏
+        Host.Click("uisplash/Splash/SkipB");
+        App.Wait(0.5f);
+        Assert.False(splash.Find("Splash").gameObject.activeSelf);
+        Assert.NotNull(GameObject.Find("uiroot/panel/pt_ps_a"));
+    }
+
+    [Fact]
+    public void ServerDownStillStartsFromResources()
+    {
+        string server = Environment.GetEnvironmentVariable("UNITY_STUB_SERVER");
+        Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", "http://127.0.0.1:9");
+        try
+        {
+            BootToWizard(true);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", server);
+        }
+        Assert.NotNull(GameObject.Find("uiroot/panel/pt_ps_a"));
+        Assert.NotNull(GameObject.Find("uiroot/popup/pt_rootbottom"));
+        Assert.False(Directory.Exists(ResDir) && Directory.GetFiles(ResDir).Length > 0);
+    }
+
+    [Fact]
+    public void BundleWhoseMd5DoesNotMatchIsNotRecorded()
+    {
+        // 服务器的界面目录换成一份副本：列表发出之后、下载之前改动其中一个包
+        string views = server::StubServer.ViewsDir;
+        string copy = Path.Combine(Application.DataRoot, "views-copy");
+        Directory.CreateDirectory(copy);
+        foreach (var f in Directory.GetFiles(views, "*.prefab"))
+        {
+            File.Copy(f, Path.Combine(copy, Path.GetFileName(f)), true);
+        }
+        server::StubServer.ViewsDir = copy;
+        try
+        {
+            App.Boot(true);
+            App.Until(() => File.Exists(UrlUtil.LOCAL_PATH + BundleUpdate.VERSION_FILE));
+            string splash = Path.Combine(copy, "uisplash.prefab");
+            File.WriteAllText(splash, "{ " + File.ReadAllText(splash).Trim().Substring(1));
+            App.Until(() => GameObject.Find("uiroot/panel/pt_ps_a") != null);
+        }
+        finally
+        {
+            server::StubServer.ViewsDir = views;
+        }
+        var list = LocalList();
+        Assert.True(File.Exists(ResDir + "uisplash.bin"));
+        Assert.NotEqual(BundleSys.GetMD5HashFromFile(ResDir + "uisplash.bin"), list.androidres.GetValueOrDefault("uisplash.bin"));
+        Assert.Equal(BundleSys.GetMD5HashFromFile(ResDir + "pt_homepage.bin"), list.androidres["pt_homepage.bin"]);
+    }
+
+    // 表同步（启动时的 ResourceManager.UpdateData）写进 SQLite，X_SqlMgr 读得回分类
+    [Fact]
+    public void TableSyncWritesCategoriesThatX_SqlMgrReadsBack()
+    {
+        BootToWizard(true);
+        App.Until(() => X_SqlMgr.Instance.GetCategoryById_S(101) != null);
+        Assert.Equal("简约", X_SqlMgr.Instance.GetCategoryById_S(101).category_name);
+        Assert.NotEqual(0, UserDataMgr.PlayerMemory.lastUpdateVersionTime);
+    }
+
+    // 同步失败（服务器回了读不懂的行）不记下同步时间，下次启动再要这些行
+    [Fact]
+    public void FailedTableSyncIsAskedAgainNextStart()
+    {
+        string data = server::StubServer.DataDir;
+        string copy = Path.Combine(Application.DataRoot, "data-copy");
+        Directory.CreateDirectory(Path.Combine(copy, "tables"));
+        foreach (var f in Directory.GetFiles(data, "*", SearchOption.AllDirectories))
+        {
+            File.Copy(f, Path.Combine(copy, Path.GetRelativePath(data, f)), true);
+        }
+        var rows = JArray.Parse(File.ReadAllText(Path.Combine(copy, "tables", "category.json")));
+        rows[0]["category_id"] = "x";
+        File.WriteAllText(Path.Combine(copy, "tables", "category.json"), rows.ToString());
+        server::StubServer.DataDir = copy;
+        try
+        {
+            BootToWizard(true);
+            App.Wait(1f);
+        }
+        finally
+        {
+            server::StubServer.DataDir = data;
+        }
+        Assert.Equal(0L, UserDataMgr.PlayerMemory.lastUpdateVersionTime);
+        Assert.Null(X_SqlMgr.Instance.GetCategoryById_S(101));
+        BootToWizard(false);
+        App.Until(() => X_SqlMgr.Instance.GetCategoryById_S(101) != null);
     }
 }

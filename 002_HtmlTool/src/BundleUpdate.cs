@@ -145,6 +145,8 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
             }
             yield return null;
         }
+        // The loop ends once the last file is under way; the bar then goes to the end.
+        if (tNeedCount > 0) { initing?.Invoke(1); }
         
         StopCoroutine(AwaitInit(inited_S, initing));
     }

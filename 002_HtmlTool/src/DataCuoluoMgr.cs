@@ -179,13 +179,14 @@ public class DataCuoluoMgr : MonoBehaviour
     void LoadImgs(Action action)
     {
         int n0 = 0;
+        // An empty page has no image to wait for, so layout runs at once.
+        if (mItemDataSurplus.Count == 0) { action?.Invoke(); }
         for (var i = 0; i < mItemDataSurplus.Count; i++)
         {
             var n = i;
             var mes = mItemDataSurplus[i].mKanjiames;
             // The callback fires even when the image is null, because the count has to reach the
-            // total for layout to run. If the list is empty, no callback fires and the action is
-            // never invoked.
+            // total for layout to run.
             LoadImg(mItemDataSurplus[i].mKanjiames.cover_img, (img) =>
             {
                 n0 += 1;

@@ -93,9 +93,8 @@ public class ResourceManager : X_SingletonMonoBehaviour<ResourceManager>
         UpdateTables(action);
     }
     /// <summary>
-    /// The callback can fire with -1 and then still fall through to the version update below when
-    /// deserialisation fails. The stored version time always advances, even when the code is not
-    /// 200.
+    /// When deserialising or writing fails the callback gets -1 and the stored version time stays,
+    /// so the rows are asked again. Otherwise it advances, even when the code is not 200.
     /// </summary>
     void GetTablesCallback(object obj, Action<float> action)
     {
@@ -129,6 +128,7 @@ public class ResourceManager : X_SingletonMonoBehaviour<ResourceManager>
             {
                 action(-1);
             }
+            return;
         }
 
         // PlayerMemory is copied out, changed and assigned back, so the change only takes effect

@@ -63,7 +63,7 @@ public class UISplash: X_SingletonMonoBehaviour<UISplash>
         {
             targetF = f;
             // Only one lerp runs at a time. Later calls just raise targetF, and the running loop
-            // picks it up.
+            // picks it up; once it has ended, the next call starts a new one.
             if (!isLerp) { StartCoroutine(LerpFloat()); }
         }
 
@@ -81,6 +81,7 @@ public class UISplash: X_SingletonMonoBehaviour<UISplash>
                 updateS.size = currF;
                 yield return new WaitForSeconds(0.005f);
             }
+            isLerp = false;
             // Uses a threshold instead of == 1 to absorb float error from the repeated additions.
             if (currF > 0.99999f)
             {
