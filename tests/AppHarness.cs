@@ -44,7 +44,10 @@ public static class App
     // 重新启动：清掉上一个测试的场景；fresh 时连同上次运行留下的文件一起清掉（第一次安装）
     public static void Boot(bool fresh = true)
     {
+        // 进程重启时才会清掉的静态状态
         EngineLoop.Reset();
+        X_Singleton<X_UIEnterMgr>.Instance.x_ICommands.Clear();
+        Application.ResetQuit();
         Application.SetInternetReachability(null);
         if (fresh)
         {

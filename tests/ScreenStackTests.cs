@@ -15,8 +15,6 @@ public class ScreenStackTests
     // 已选过偏好的用户启动到首页（栈与退出标记是进程里的静态量，真机上随进程重来）
     static void BootHome()
     {
-        X_Singleton<X_UIEnterMgr>.Instance.x_ICommands.Clear();
-        Application.ResetQuit();
         var memory = UserDataMgr.PlayerMemory;
         memory.IsFirstSelectLike = false;
         UserDataMgr.PlayerMemory = memory;
