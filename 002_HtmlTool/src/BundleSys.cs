@@ -183,9 +183,10 @@ public class BundleSys
             {
                 if (i <= pos)
                 {
-                    if (num < num2)
+                    // 前面的位已分出大小就不再比后面的位（2.0 不小于 1.5）
+                    if (num != num2)
                     {
-                        return false;
+                        return num > num2;
                     }
                     continue;
                 }

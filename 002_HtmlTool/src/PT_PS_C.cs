@@ -109,13 +109,13 @@ public class PT_PS_C : X_UIBase
 
     /// <summary>
     /// Saving on skip also writes the current toggles, so skipping with none ticked stores "" in
-    /// style, replacing what the style screen saved.
+    /// color.
     /// </summary>
     void SaveLike()
     {
         PlayerMemoryInfo playerMemory = UserDataMgr.PlayerMemory;
         playerMemory.IsFirstSelectLike = false;
-        playerMemory.style = CheckColor();
+        playerMemory.color = CheckColor();
         UserDataMgr.PlayerMemory = playerMemory;
         SingletonMonoBehaviour<NetMgr>.Instance.UpLoadLike();
     }

@@ -148,7 +148,7 @@ public class PT_Search : X_UIBase
             // The shared web view is closed before the results page opens; any exception here is
             // swallowed and nothing opens.
             X_SingletonMonoBehaviour<UniWebMgr>.Instance.OpenClose(false);
-            new X_UIDo().Message("pt_defaultweb", url).UISet(false, true, false, false, false).UIInit(X_UIAnchorType.stretchAll, X_UIHierarchyType.panel, X_UIMoveType.Default).UIEnter().Del();
+            new X_UIDo().Message("pt_defaultweb", url).UISet(false, true, true, false, false).UIInit(X_UIAnchorType.stretchAll, X_UIHierarchyType.panel, X_UIMoveType.Default).UIEnter().Del();
         }
         catch
         {

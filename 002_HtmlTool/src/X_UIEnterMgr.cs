@@ -137,8 +137,9 @@ public class X_UIEnterMgr : X_Singleton<X_UIEnterMgr> {
 
     void EnterEnd(X_Message ma, X_Message mb,  X_UIEnterMes em) {
         // The screen being left is closed only when a message exists and BEnabled is false; with
-        // no message it stays open.
-        if(ma != null&&em!=null){
+        // no message it stays open. Re-entering the same screen (home after the stack is cleared)
+        // leaves nothing to close.
+        if(ma != null&&em!=null&&ma.CurrName!=mb.CurrName){
             if (!em.BEnabled) {
                 X_UIManager.Instance.CloseUI(ma.CurrName, em == null ? true : em.BDel);
             }

@@ -84,6 +84,24 @@ public static class Host
         return true;
     }
 
+    // 安卓返回键：显示着的网页视图先接住（能后退就后退，否则问要不要关），没有才交给应用（Escape）
+    public static void Back()
+    {
+        var web = EngineLoop.SceneRoots().SelectMany(r => r.GetComponentsInChildren<UniWebView>()).FirstOrDefault(w => w.Shown);
+        if (web == null)
+        {
+            Input.PressKey(KeyCode.Escape);
+        }
+        else if (web.CanGoBack)
+        {
+            web.GoBack();
+        }
+        else
+        {
+            web.RequestClose();
+        }
+    }
+
     public static string Dump()
     {
         var sb = new StringBuilder();
@@ -109,6 +127,12 @@ public static class Host
         if (toggle != null)
         {
             sb.Append(toggle.isOn ? " [x]" : " [ ]");
+        }
+        var web = t.GetComponent<UniWebView>();
+        if (web != null)
+        {
+            // 网页视图盖在界面上：显示时给出页面标题与地址
+            sb.Append(web.Shown ? " [web “" + web.Title + "” " + web.Url + "]" : " [web hidden]");
         }
         sb.AppendLine();
         foreach (Transform c in t)

@@ -67,7 +67,15 @@ static class Program
                 Host.Type(i < 0 ? arg : arg.Substring(0, i), i < 0 ? "" : arg.Substring(i + 1));
                 break;
             case "key":
-                Input.PressKey(Enum.Parse<KeyCode>(arg, true));
+                var key = Enum.Parse<KeyCode>(arg, true);
+                if (key == KeyCode.Escape)
+                {
+                    Host.Back();
+                }
+                else
+                {
+                    Input.PressKey(key);
+                }
                 break;
             case "wait":
                 return now + double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);

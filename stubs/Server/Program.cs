@@ -1,4 +1,4 @@
-// 替身：应用所连的各个服务器（更新服务器、内容接口、表同步、图片与模型主机），
+// 替身：应用所连的各个服务器（更新服务器、内容接口、表同步、图片与模型主机、网页视图打开的网站），
 // 一个绑定 127.0.0.1 的本地 ASP.NET 程序，按原主机名（Host 头）和路径分路。非原服务器代码。
 using System;
 using System.IO;
@@ -68,6 +68,10 @@ public static class StubServer
                     return ContentApi.Tables(ctx);
                 }
                 break;
+        }
+        if (WebPages.Serves(host))
+        {
+            return WebPages.Handle(ctx, host, path);
         }
         return Placeholders.Handle(ctx, host + path);
     }

@@ -84,6 +84,11 @@ public class UniWebView : MonoBehaviour
     /// </summary>
     public bool Shown { get; private set; }
 
+    /// <summary>
+    /// 替身的观察口：最后载入成功的页面的 &lt;title&gt;（出错时为 null）。
+    /// </summary>
+    public string Title { get; private set; }
+
     public bool CanGoBack => history.Count > 1;
 
     public void SetZoomEnabled(bool enabled)
@@ -182,6 +187,7 @@ public class UniWebView : MonoBehaviour
         {
             yield return request.SendWebRequest();
             loading = null;
+            Title = request.isNetworkError || request.isHttpError ? null : TitleOf(request.downloadHandler.text);
             if (request.isNetworkError)
             {
                 OnPageErrorReceived?.Invoke(this, -1, request.error);
@@ -191,6 +197,13 @@ public class UniWebView : MonoBehaviour
                 OnPageFinished?.Invoke(this, StatusOf(request), url);
             }
         }
+    }
+
+    static string TitleOf(string html)
+    {
+        int a = html.IndexOf("<title>", StringComparison.OrdinalIgnoreCase);
+        int b = html.IndexOf("</title>", StringComparison.OrdinalIgnoreCase);
+        return a >= 0 && b > a ? System.Net.WebUtility.HtmlDecode(html.Substring(a + 7, b - a - 7)) : "";
     }
 
     // 成功算 200；HTTP 错误的状态码取自 error（"HTTP/1.1 404 Not Found"）
