@@ -302,8 +302,11 @@ public class ShellTests
         BootHome();
         Host.Click("商城");
         App.Until(() => PageShown("pt_store", "shop.mainsite.example/"));
+        // 商城全屏：状态栏藏起，离开时复原
+        Assert.Equal(AndroidStatusBar.States.Hidden, AndroidStatusBar.statusBarState);
         Assert.False(Web("pt_store").RequestClose());
         App.Until(() => Screen("pt_kanjia") != null && Screen("pt_store") == null);
+        Assert.Equal(AndroidStatusBar.States.Visible, AndroidStatusBar.statusBarState);
         Host.Click("商城");
         App.Until(() => PageShown("pt_store", "shop.mainsite.example/"));
         Host.Back();
