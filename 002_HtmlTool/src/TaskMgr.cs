@@ -54,11 +54,14 @@ public class TaskMgr : X_SingletonMonoBehaviour<TaskMgr>
 
     Dictionary<int, bool> ieDicOc = new Dictionary<int, bool>();
 
+    Dictionary<int, Coroutine> ieRun = new Dictionary<int, Coroutine>();
+
     public void StopIE(int series)
     {
         if (ieDicOc.ContainsKey(series) && ieDicOc[series])
         {
-            StopCoroutine(AutoIEs(series));
+            StopCoroutine(ieRun[series]);
+            ieDicOc[series] = false;
         }
     }
 
@@ -118,7 +121,7 @@ public class TaskMgr : X_SingletonMonoBehaviour<TaskMgr>
             // A runner is started only when the series is marked as not running.
             if (!ieDicOc[series])
             {
-                StartCoroutine(AutoIEs(series));
+                ieRun[series] = StartCoroutine(AutoIEs(series));
             }
         }
         else
@@ -126,7 +129,7 @@ public class TaskMgr : X_SingletonMonoBehaviour<TaskMgr>
             // The flag is set before the runner starts, so further AddIE calls on this series
             // append to the list and do not start a second runner.
             ieDicOc.Add(series, true);
-            StartCoroutine(AutoIEs(series));
+            ieRun[series] = StartCoroutine(AutoIEs(series));
         }
     }
 
@@ -162,11 +165,14 @@ public class TaskMgr : X_SingletonMonoBehaviour<TaskMgr>
 
     Dictionary<int, List<IEX>> ieXDic_b = new Dictionary<int, List<IEX>>();
 
+    Dictionary<int, Coroutine> ieXRun = new Dictionary<int, Coroutine>();
+
     public void StopIEX(int series)
     {
         if (ieXDicS.ContainsKey(series) && ieXDicS[series].Oc)
         {
-            StopCoroutine(AutoIEXs(series));
+            StopCoroutine(ieXRun[series]);
+            ieXDicS[series].Oc = false;
         }
     }
 
@@ -256,7 +262,7 @@ public class TaskMgr : X_SingletonMonoBehaviour<TaskMgr>
         {
             if (!ieXDicS[series].Oc)
             {
-                StartCoroutine(AutoIEXs(series));
+                ieXRun[series] = StartCoroutine(AutoIEXs(series));
             }
         }
         else
@@ -264,7 +270,7 @@ public class TaskMgr : X_SingletonMonoBehaviour<TaskMgr>
             // The count argument applies only when a series is first seen. Later AddIEX calls
             // ignore it, and ChangeIEXCount is the way to alter it.
             ieXDicS.Add(series, new IEXState(count));
-            StartCoroutine(AutoIEXs(series));
+            ieXRun[series] = StartCoroutine(AutoIEXs(series));
         }
     }
 

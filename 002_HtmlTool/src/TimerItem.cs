@@ -35,17 +35,17 @@ public class TimerItem {
         if (currentTime >= delayTime) {
             callback();
             // Defalut and Single fire once and unregister. Other modes stay registered and fire
-            // again when currentTime reaches the raised delayTime.
+            // again after another delayTime.
             if (timeMode == TimeCoutMode.Defalut || timeMode == TimeCoutMode.Single) {
                 TimeManger.Instance.UnRegister(this);
             } else {
-                delayTime += currentTime;
+                currentTime -= delayTime;
             }
         }
 
         // The label refreshes on every Run, including the frame the timer fires.
         if (target != null) {
-            target.text = ((int) delayTime - currentTime).ToString();
+            target.text = ((int) (delayTime - currentTime)).ToString();
         }
     }
 }
