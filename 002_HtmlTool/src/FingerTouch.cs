@@ -29,6 +29,7 @@ public class FingerTouch : MonoBehaviour {
                 }
             } else if (clickMax == 1) {
                 OnPointerClick();
+                clickMax = 0;
             }
 
             clicks = 0;

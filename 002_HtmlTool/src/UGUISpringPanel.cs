@@ -48,6 +48,11 @@ public class UGUISpringPanel : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        Init();
+    }
+
     public void Init()
     {
         alltogle = new List<Toggle>();
