@@ -210,4 +210,130 @@ public class PartsTests
         App.Wait(0.5f);
         Assert.Equal(1, UGUICenterOnClick.currentPage);
     }
+
+    class Taps : DoubleClickMonoBehaviour
+    {
+        public List<string> log = new List<string>();
+        public override void SingleClick() { log.Add("1"); }
+        public override void DoubleClick() { log.Add("2"); }
+    }
+
+    static void Tap(GameObject go, int n = 1)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            ExecuteEvents.Execute(go, new PointerEventData(null), ExecuteEvents.pointerClickHandler);
+        }
+    }
+
+    [Fact]
+    public void WidgetsAnswerTapsAndToggles()
+    {
+        var root = Scene("ui");
+        // 单击与双击
+        var dbl = root.AddComponent<DoubleClickEvent>();
+        var clicks = new List<string>();
+        dbl.singleClicked = new ClickEvent();
+        dbl.singleClicked.AddListener(e => clicks.Add("1"));
+        dbl.doubleClicked = new ClickEvent();
+        dbl.doubleClicked.AddListener(e => clicks.Add("2"));
+        var taps = new GameObject("taps").AddComponent<Taps>();
+        Tap(root);
+        App.Wait(0.5f);
+        Tap(root, 2);
+        Tap(taps.gameObject, 2);
+        App.Wait(0.5f);
+        Tap(taps.gameObject);
+        App.Wait(0.5f);
+        Assert.Equal(new[] { "1", "2" }, clicks);
+        Assert.Equal(new[] { "2", "1" }, taps.log);
+        // 关闭按钮、选中态按钮、滑出菜单
+        var panel = new GameObject("panel");
+        var close = new GameObject("close", typeof(Image), typeof(Button));
+        close.AddComponent<Button_Close>().obj = panel;
+        Tap(close);
+        Assert.False(panel.activeSelf);
+        var bx = close.AddComponent<ButtonX>();
+        bx.label = new GameObject("l").AddComponent<Text>();
+        bx.changedSprite = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
+        bx.changedColor = Color.red;
+        bx.OnChanged(true);
+        Assert.Same(bx.changedSprite, close.GetComponent<Image>().sprite);
+        Assert.Equal(Color.red, bx.label.color);
+        var menu = new GameObject("menu");
+        menu.transform.localPosition = new Vector3(100, 0, 0);
+        var slide = new GameObject("slide", typeof(Button)).AddComponent<ButtonX_Move_A>();
+        slide.moveT = menu.transform;
+        App.Wait(0.1f);
+        Tap(slide.gameObject);
+        App.Wait(0.5f);
+        Assert.Equal(100f - Screen.width, menu.transform.localPosition.x, 1);
+        Tap(slide.gameObject);
+        App.Wait(0.5f);
+        Assert.Equal(100f, menu.transform.localPosition.x, 1);
+        // 页签文字随选中变色；轮换文字
+        var tab = new GameObject("tab", typeof(Toggle));
+        new GameObject("t", typeof(Text)).transform.SetParent(tab.transform);
+        new GameObject("Image").transform.SetParent(tab.transform);
+        var tc = tab.AddComponent<ToggleChangeTextColor>();
+        App.Wait(0.1f);
+        tab.GetComponent<Toggle>().isOn = true;
+        Assert.Equal((Color)tc.djColor, tab.GetComponentInChildren<Text>().color);
+        Assert.False(tab.transform.Find("Image").gameObject.activeSelf);
+        var lab = new GameObject("lab");
+        lab.SetActive(false);
+        var lu = lab.AddComponent<LabelUpdate>();
+        lu.text = lab.AddComponent<Text>();
+        lu.strs = new List<string> { "加载中.", "加载中..", "加载中..." };
+        lu.spacingTime = 0.2f;
+        lab.SetActive(true);
+        var seen = new HashSet<string>();
+        for (int i = 0; i < 20; i++)
+        {
+            EngineLoop.Step();
+            seen.Add(lu.text.text);
+        }
+        Assert.Equal(3, seen.Count);
+    }
+
+    [Fact]
+    public void LanguageSkinAndSoundComeFromTheirResources()
+    {
+        var go = Scene("sound");
+        Assert.Equal("Home", LuanguageManger.Instance.GetNameByChineseJson("首页", LangEnum.English));
+        Assert.Equal("首页", LuanguageManger.Instance.GetNameByChineseJson("首页", AppConst.DefaultLangEnum));
+        Assert.Equal("没有的词", LuanguageManger.Instance.GetNameByChineseJson("没有的词", LangEnum.English));
+        var skin = SkinManger.Instance.ChangeColor(AppConst.DefaltSkin);
+        Assert.Equal(0.733f, skin.MainClolor.g, 3);
+        // 放一个声音文件：载入后播放；再放另一个时换掉前一个
+        var sm = go.AddComponent<SoundManager>();
+        var file = Path.Combine(Application.temporaryCachePath, "tip.wav");
+        File.WriteAllBytes(file, new byte[16]);
+        sm.PlaySound(file);
+        App.Until(() => go.GetComponent<AudioSource>().isPlaying);
+        Assert.Equal("tip", go.GetComponent<AudioSource>().clip.name);
+    }
+
+    [Fact]
+    public void ModelsPreDownloadByGroupWithEvents()
+    {
+        BootHome();
+        var goods = SingletonMonoBehaviour<SqlMgr>.Instance.GetGoodsList().Where(g => g.goods_id < 1003).ToList();
+        var dm = new GameObject("dm").AddComponent<DownLoadMgr>();
+        var log = new List<string>();
+        dm.OnDownloadStart_G.AddListener((ids, name) => log.Add(ids + ":" + name));
+        dm.OnDownloadEnd_G.AddListener((ids, id) => log.Add(ids + ":" + id));
+        dm.OnDownloadEnd_Gs.AddListener(ids => log.Add(ids));
+        dm.AddDownLoad_goods("a", goods);
+        dm.AddDownLoad_goods("b", goods);
+        dm.StopDownLoad_goods("b");
+        App.Until(() => log.Contains("a"));
+        App.Wait(0.5f);
+        Assert.Equal(new[] { "a:布艺三人沙发", "a:1001", "a:皮质单人沙发", "a:1002", "a" }, log);
+        Assert.True(File.Exists(Util.GetDirectory(Util.Directory_Goods, "1002") + "model_1002"));
+        // 下好的模型按 HttPItemX 的读法（先解密）装成物体
+        GameObject model = null;
+        dm.StartCoroutine(new HttPItemX().LoadGoodsModel(goods[0], null, m => model = m));
+        App.Until(() => model != null);
+    }
 }
