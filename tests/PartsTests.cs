@@ -61,6 +61,12 @@ public class PartsTests
         Assert.Equal(Enumerable.Range(201, 10), x.GetAllCategoryToInt((int)FurnitureMode.GoodsType.Space).OrderBy(i => i));
         Assert.Equal("1801", sql.GetActivityWebsite("floorMaterialId"));
         Assert.Equal(new[] { "家具", "灯具" }, sql.GetOrderGoodsCategory().Select(c => c.name));
+        // 写回一行后按 id 读到新值
+        var g = sql.GetGoodsById(1008);
+        g.name = "岩板圆茶几";
+        sql.InsertOrReplace(g);
+        Assert.Equal("岩板圆茶几", sql.GetGoodsById_S(1008).name);
+        Assert.Equal(10, sql.GetGoodsList().Count);
     }
 
     [Fact]
@@ -81,6 +87,10 @@ public class PartsTests
         tm.StopIE(7);
         App.Wait(1f);
         Assert.DoesNotContain("+d", log);
+        // 停下后再加入：系列接着跑排着的
+        tm.AddIE(Job(log, "e", 0.1f), 7);
+        App.Until(() => log.Contains("-e"));
+        Assert.Equal(new[] { "+c", "-c", "+d", "-d", "+e", "-e" }, log);
         // 批量：第一个加入时即开一批；之后排着的每批最多 2 个同时跑，下一批等这一批跑完
         log.Clear();
         foreach (var n in new[] { "1", "2", "3", "4" })
@@ -138,6 +148,14 @@ public class PartsTests
         Assert.All(tex, t => Assert.Equal(300, t.width));
         Assert.Equal(300, sprites[0].rect.width);
         Assert.True(File.Exists(Util.GetDirectory(Util.Directory_Cache, "common") + "1002_300x300"));
+        new GameObject("ld").AddComponent<LoadIE>().LoadRawImage(Util.Directory_Cache, "raw", url, tex.Add);
+        App.Until(() => tex.Count == 3);
+        Assert.True(File.Exists(Util.GetDirectory(Util.Directory_Cache, "raw") + "1001_300x300.png"));
+        // 旋转 90 度宽高互换；缩放到给定大小
+        var t = new Texture2D(4, 2);
+        Assert.Equal(new[] { 2, 4 }, new[] { TextureUtils.PictureProcessFuntion(t, TextureProcessType.ClockWiseRotation90).width, TextureUtils.PictureProcessFuntion(t, TextureProcessType.AntiClockWiseRotation90).height });
+        TextureScale.BilinearScaleTexture(ref t, 8, 6);
+        Assert.Equal(new[] { 8, 6 }, new[] { t.width, t.height });
     }
 
     static void Touches(params Vector2[] at)
@@ -335,5 +353,72 @@ public class PartsTests
         GameObject model = null;
         dm.StartCoroutine(new HttPItemX().LoadGoodsModel(goods[0], null, m => model = m));
         App.Until(() => model != null);
+    }
+
+    [Fact]
+    public void ArHelpersFollowFingersGyroAndCamera()
+    {
+        BootHome();
+        var ar = X_SingletonMonoBehaviour<ARMgr>.Instance;
+        // 两指以上为缩放模式
+        Touches(Vector2.zero, Vector2.one);
+        Assert.True(ar.isTouchScale);
+        Touches();
+        Assert.False(ar.isTouchScale);
+        var light = SingletonMonoBehaviour<ModelLight>.Instance;
+        light.SetLight(false);
+        Assert.False(light.content.activeSelf);
+        // 陀螺仪：开时相机跟着转，关时相机回到原来的姿态
+        var gyro = ar.ARObj.GetComponentInChildren<GyroDemo>(true);
+        ar.ARObj.SetActive(true);
+        var cam = gyro.arCam.transform;
+        var before = cam.localRotation;
+        Input.gyro.attitude = Quaternion.Euler(0, 0, 90);
+        gyro.OpenClose(true);
+        App.Wait(0.5f);
+        Assert.NotEqual(before, cam.localRotation);
+        gyro.OpenClose(false);
+        Assert.Equal(before, cam.localRotation);
+        Input.gyro.attitude = Quaternion.identity;
+        // 真 AR 时灯随相机转
+        ar.isSupportAr = true;
+        ar.isArTrue = true;
+        light.SetLight(true);
+        var rot = light.content.AddComponent<LightRot>();
+        cam.localRotation = Quaternion.Euler(0, 40, 0);
+        rot.cam = cam;
+        rot.enabled = false;
+        rot.enabled = true;
+        App.Wait(0.1f);
+        Assert.Equal(40f, light.content.transform.localEulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void MissingRowsImagesAndModelsGiveNullAndCacheNothing()
+    {
+        BootHome();
+        var sql = SingletonMonoBehaviour<SqlMgr>.Instance;
+        Assert.Null(sql.GetGoodsById(9999));
+        Assert.Null(sql.GetGoodsByCode("HA9999"));
+        Assert.Empty(sql.GetGoodsListByCode(""));
+        Assert.Equal("", sql.GetActivityWebsite("noSuchConf"));
+        const string bad = "http://img.homeapp.example/goods/none_300x300.png";
+        var got = new List<object>();
+        var tm = X_SingletonMonoBehaviour<TaskMgr>.Instance;
+        tm.AddIEX(new TaskMgr.IEX(new ImageLoad().LoadImageIE(Util.Directory_Cache, "bad", bad, t => got.Add(t))), 6, 1);
+        // 空任务也算做完，不卡住后面的批
+        tm.AddIEX(new TaskMgr.IEX(null), 6, 1);
+        tm.StartCoroutine(new LoadTool().LoadImageIE(bad, t => got.Add(t)));
+        var goods = sql.GetGoodsById(1001);
+        goods.source_url_android = goods.source_url_ios = "http://model.homeapp.example/goods/none/model_none.assetbundle";
+        tm.StartCoroutine(new HttPItemX().LoadGoodsModelA(goods, null, ok => got.Add(ok)));
+        var after = new List<string>();
+        tm.AddIEX(new TaskMgr.IEX(Job(after, "after", 0f)), 6, 1);
+        App.Until(() => got.Count == 3 && after.Count == 2);
+        App.Wait(0.5f);
+        Assert.Equal(new object[] { null, null, false }, got.OrderBy(o => o is bool));
+        Assert.False(File.Exists(Util.GetDirectory(Util.Directory_Cache, "common") + "none_300x300"));
+        Assert.Empty(Directory.GetFiles(Util.GetDirectory(Util.Directory_Cache, "bad")));
+        Assert.False(File.Exists(Util.GetDirectory(Util.Directory_Goods, "1001") + "model_none"));
     }
 }

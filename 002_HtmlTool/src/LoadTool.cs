@@ -44,9 +44,9 @@ public class LoadTool {
             tex.LoadImage(www.bytes);
         }
 
-		// Checked again so only downloaded bytes are cached; they are saved before decoding, so
+		// Only bytes downloaded without error are cached; they are saved before decoding, so
 		// the cache keeps the encrypted form.
-		if(!System.IO.File.Exists(filePath))
+		if(!System.IO.File.Exists(filePath) && string.IsNullOrEmpty(www.error))
 		{
 			FileUtil.FileSavePngFile(www.bytes, filePath, "");
 		}
