@@ -353,6 +353,18 @@ public class PartsTests
         GameObject model = null;
         dm.StartCoroutine(new HttPItemX().LoadGoodsModel(goods[0], null, m => model = m));
         App.Until(() => model != null);
+        // NetMgr 经 HttPItemX 的其余请求：文本、存文件、读本地文件
+        var net = SingletonMonoBehaviour<NetMgr>.Instance;
+        var got = new List<object>();
+        net.LoadTxt("https://www.homeapp.example/api/app.json.php?act=kanjia_index", got.Add);
+        var save = Path.Combine(Application.temporaryCachePath, "g.png");
+        net.DownloadData(goods[0].images, save, null, ok => got.Add(ok));
+        App.Until(() => got.Count == 2);
+        net.LoadLocalData("file://" + save, null, null, got.Add);
+        App.Until(() => got.Count == 3);
+        Assert.Contains("\"code\"", got.OfType<string>().Single());
+        Assert.Contains(true, got);
+        Assert.Equal(File.ReadAllBytes(save), got.OfType<byte[]>().Single());
     }
 
     [Fact]
