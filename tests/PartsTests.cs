@@ -311,7 +311,21 @@ public class PartsTests
             EngineLoop.Step();
             seen.Add(lu.text.text);
         }
-        Assert.Equal(3, seen.Count);
+        Assert.Equal(3, seen.Count);        // 地面贴片：建在 CutRoot 下，换贴图后平铺并可移动纹理
+        new GameObject("CutRoot");
+        var quad = new Quad().QuadGameobj;
+        Assert.Equal("CutRoot", quad.transform.parent.name);
+        var op = new MaterialOperationabstract(Vector3.one);
+        var floor = new Texture2D(512, 256);
+        op.ChangeMateralMainTexutre(quad, floor);
+        var mat = quad.GetComponent<MeshRenderer>().material;
+        Assert.Same(floor, mat.mainTexture);
+        Assert.Equal(TextureWrapMode.Repeat, floor.wrapMode);
+        op.MoveUv(mat, new Vector2(0.5f, 0));
+        var wall = new Texture2D(256, 256);
+        op.ChangeMateralMainTexutre(null, wall, new Quad().QuadGameobj);
+        Assert.Equal(TextureWrapMode.Repeat, wall.wrapMode);
+        Assert.Equal(0.5f, mat.GetTextureOffset("_MainTex").x - quad.GetComponent<BoxCollider>().size.x, 3);
     }
 
     [Fact]

@@ -15,8 +15,8 @@ public class MaterialOperationabstract
     {
         Material mat;
         mat = obj.GetComponent<MeshRenderer>().material;
-        mat.mainTexture.wrapMode = TextureWrapMode.Repeat;
         mat.SetTexture(MaiTexureName, texture);
+        mat.mainTexture.wrapMode = TextureWrapMode.Repeat;
         BoxCollider boxCollider = obj.GetComponent<BoxCollider>();
 
         Debugger.Log(texture.width);
@@ -32,8 +32,8 @@ public class MaterialOperationabstract
         Material mat;
        
         mat = obj.GetComponent<MeshRenderer>().material;
-        mat.mainTexture.wrapMode = TextureWrapMode.Repeat;
         mat.SetTexture(MaiTexureName, texut);
+        mat.mainTexture.wrapMode = TextureWrapMode.Repeat;
         BoxCollider boxCollider =  obj.GetComponent<BoxCollider>();
         if (boxCollider == null)
         {
