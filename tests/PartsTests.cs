@@ -70,7 +70,7 @@ public class PartsTests
     }
 
     [Fact]
-    public void TaskQueuesRunInOrderAndInBatchesAndASeriesStops()
+    public void QueuesRunInOrderAndInBatchesSeriesStopAndTimersFire()
     {
         BootHome();
         var tm = X_SingletonMonoBehaviour<TaskMgr>.Instance;
@@ -99,12 +99,7 @@ public class PartsTests
         }
         App.Until(() => log.Count == 8);
         Assert.Equal(new[] { "+1", "-1", "+2", "+3", "-2", "-3", "+4", "-4" }, log);
-    }
-
-    [Fact]
-    public void TimersFireOnTimeRepeatAndCountDown()
-    {
-        BootHome();
+        // 计时器：一次的、重复的（带倒计时文字）、简单计时器与取消的
         var label = new GameObject("t").AddComponent<Text>();
         int once = 0, repeat = 0, simple = 0, cancelled = 0;
         new TimerItem(1f, () => once++);
