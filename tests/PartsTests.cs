@@ -186,7 +186,7 @@ public class PartsTests
     public void CarouselAdvancesByItselfAndFollowsTogglesAndSwipes()
     {
         var root = Scene("banner");
-        var scroll = root.AddComponent<ScrollRect>();
+        root.AddComponent<ScrollRect>();
         var grid = new GameObject("grid", typeof(RectTransform));
         grid.transform.SetParent(root.transform);
         var layout = grid.AddComponent<GridLayoutGroup>();
