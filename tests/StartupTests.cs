@@ -26,6 +26,15 @@ public class StartupTests
         App.Until(() => GameObject.Find("uiroot/panel/pt_ps_a") != null || GameObject.Find("uiroot/panel/pt_homepage") != null);
     }
 
+    // 数据同步失败时先出提示，点“确定”后启动继续
+    static void BootPastFailedSync(bool fresh)
+    {
+        App.Boot(fresh);
+        App.Until(() => App.Texts().Contains("数据更新失败!"));
+        Host.Click("确定");
+        App.Until(() => GameObject.Find("uiroot/panel/pt_ps_a") != null);
+    }
+
     [Fact]
     public void FirstRunDownloadsBundlesRecordsTheirMd5AndReachesTheWizard()
     {
@@ -79,7 +88,7 @@ public class StartupTests
         Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", "http://127.0.0.1:9");
         try
         {
-            BootToWizard(true);
+            BootPastFailedSync(true);
         }
         finally
         {
@@ -147,7 +156,7 @@ public class StartupTests
         server::StubServer.DataDir = copy;
         try
         {
-            BootToWizard(true);
+            BootPastFailedSync(true);
             App.Wait(1f);
         }
         finally

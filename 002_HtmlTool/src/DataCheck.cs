@@ -22,6 +22,7 @@ public class DataCheck : X_SingletonMonoBehaviour<DataCheck>
     public void Check(Action action)
     {
         DataCheckOk = action;
+        InstDataCheck();
     }
 
     public void SetDataProgress(float f)
@@ -41,11 +42,11 @@ public class DataCheck : X_SingletonMonoBehaviour<DataCheck>
     }
 
     /// <summary>
-    /// The flag is not read here, so success and failure both resume the app the same way.
+    /// Success resumes the app; failure shows the message first, and its OK resumes the app.
     /// </summary>
     public void DataUpdate(bool b)
     {
-        DataCheckOk();
+        if (b) DataCheckOk(); else InstDataUpdateFailed();
     }
 
     void InstDataCheck()
