@@ -42,11 +42,12 @@ public class DataCheck : X_SingletonMonoBehaviour<DataCheck>
     }
 
     /// <summary>
-    /// Success resumes the app; failure shows the message first, and its OK resumes the app.
+    /// Success resumes the app; failure shows the message once (the request reports it twice),
+    /// and its OK resumes the app.
     /// </summary>
     public void DataUpdate(bool b)
     {
-        if (b) DataCheckOk(); else InstDataUpdateFailed();
+        if (b) DataCheckOk(); else if (_messageProgress != null) InstDataUpdateFailed();
     }
 
     void InstDataCheck()
@@ -67,5 +68,6 @@ public class DataCheck : X_SingletonMonoBehaviour<DataCheck>
             DataCheckOk();
         }, null);
         Destroy(_messageProgress);
+        _messageProgress = null;
     }
 }
