@@ -31,6 +31,8 @@ public class StartupTests
     {
         App.Boot(fresh);
         App.Until(() => App.Texts().Contains("数据更新失败!"));
+        App.Wait(0.5f);
+        Assert.Single(App.Texts(), t => t == "数据更新失败!");
         Host.Click("确定");
         App.Until(() => GameObject.Find("uiroot/panel/pt_ps_a") != null);
     }
