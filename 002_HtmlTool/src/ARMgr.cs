@@ -223,9 +223,8 @@ public class ARMgr : X_SingletonMonoBehaviour<ARMgr>
                 GUIConsole.Instance.HandleLog("ARSystemState...  AR会话正在运行并正在跟踪", "", LogType.Log);
                 break;
         }
-        // Always reports true, whether or not the device supports AR; callers should read
-        // isSupportAr instead.
-        action?.Invoke(true);
+        // Reports whether the device supports AR; PT_AR shows the 3D fallback when it does not.
+        action?.Invoke(isSupportAr);
         StopCoroutine(CheckingAvailabilityIE(action));
     }
 

@@ -379,6 +379,7 @@ public class PT_AR:X_UIBase
     /// </summary>
     void OnResetB()
     {
+        cz_Panel.gameObject.SetActive(false);
         X_SingletonMonoBehaviour<ARMgr>.Instance.Clear(false);
     }
     /// <summary>
@@ -430,11 +431,13 @@ public class PT_AR:X_UIBase
     {
         X_SingletonMonoBehaviour<X_WindowManager>.Instance.SetUIDisplay(true, false);
 
+        if (jt_Panel && jt_Panel.activeInHierarchy == false)
+        {
+            jt_Panel.SetActive(true);
+        }
         if (jt_Panel_title)
         {
-            // The failure result only sets the texts; jt_Panel is not activated here, unlike in
-            // OnSuccess.
-            jt_Panel_title.text = "保持图片失败";
+            jt_Panel_title.text = "保存图片失败";
         }
         if (jt_Panel_url)
         {
@@ -453,7 +456,7 @@ public class PT_AR:X_UIBase
         }
         if (jt_Panel_title)
         {
-            jt_Panel_title.text = "保持图片成功";
+            jt_Panel_title.text = "保存图片成功";
         }
         if (jt_Panel_url)
         {

@@ -52,12 +52,13 @@ public static class Placeholders
     }
 
     /// <summary>
-    /// 空模型包：一个只有名字的物体；按 HttPItemX 的读法加上应用的后缀（AssetBundleSes）
+    /// 空模型包：一个只有名字和盒碰撞体（ARGoods 靠它选中、高亮）的物体；按 HttPItemX 的读法加上应用的后缀（AssetBundleSes）
     /// </summary>
     static byte[] Model(string key)
     {
         string name = Path.GetFileNameWithoutExtension(key);
-        var bundle = new JObject { ["assets"] = new JObject { [name] = new JObject { ["name"] = name } } };
+        var model = new JObject { ["name"] = name, ["components"] = new JArray(new JObject { ["type"] = "BoxCollider" }) };
+        var bundle = new JObject { ["assets"] = new JObject { [name] = model } };
         return AssetBundleSes.Encrypt(Encoding.UTF8.GetBytes(bundle.ToString(Formatting.None)));
     }
 
