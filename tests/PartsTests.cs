@@ -47,18 +47,18 @@ public class PartsTests
         Assert.Equal(1003, sql.GetGoodsByCode("HA1003").goods_id);
         Assert.Equal(new[] { 1001, 1002 }, Ids(sql.GetGoodsBySelect(1)));
         Assert.Equal(new[] { 1001, 1002 }, Ids(sql.GetGoodsListBySearch("沙发")));
-        // 风格 104 且为沙发类（含子类）
+        // 风格 25（欧式）且为沙发类（含子类）
         var mode = new GoodsMode(new Dictionary<FurnitureMode.GoodsType, List<int>>
         {
-            { FurnitureMode.GoodsType.Style, new List<int> { 104 } },
+            { FurnitureMode.GoodsType.Style, new List<int> { 25 } },
             { FurnitureMode.GoodsType.GoodsType, new List<int> { 301 } },
         });
         Assert.Equal(new[] { 1002 }, Ids(sql.GetGoodsListByType(mode)));
         Assert.Equal(new[] { 1002 }, Ids(x.GetGoodsListByType(mode)));
         Assert.Equal(new[] { 301, 302, 303 }, sql.GetCategoryByParentId(301).OrderBy(i => i).ToArray());
-        Assert.Equal("欧式", sql.GetCategoryById(104).category_name);
+        Assert.Equal("欧式", sql.GetCategoryById(25).category_name);
         Assert.Equal(new[] { 301, 311, 321, 331, 341 }, x.GetGoodsCategoryType("goodsJJCategory"));
-        Assert.Equal(Enumerable.Range(201, 10), x.GetAllCategoryToInt((int)FurnitureMode.GoodsType.Space).OrderBy(i => i));
+        Assert.Equal(new[] { 3, 4, 5, 6, 7, 11, 12, 15, 16, 338 }, x.GetAllCategoryToInt((int)FurnitureMode.GoodsType.Space).OrderBy(i => i));
         Assert.Equal("1801", sql.GetActivityWebsite("floorMaterialId"));
         Assert.Equal(new[] { "家具", "灯具" }, sql.GetOrderGoodsCategory().Select(c => c.name));
         // 写回一行后按 id 读到新值

@@ -136,8 +136,8 @@ public class StartupTests
     public void TableSyncWritesCategoriesThatX_SqlMgrReadsBack()
     {
         BootToWizard(true);
-        App.Until(() => X_SqlMgr.Instance.GetCategoryById_S(101) != null);
-        Assert.Equal("简约", X_SqlMgr.Instance.GetCategoryById_S(101).category_name);
+        App.Until(() => X_SqlMgr.Instance.GetCategoryById_S(20) != null);
+        Assert.Equal("简约", X_SqlMgr.Instance.GetCategoryById_S(20).category_name);
         Assert.NotEqual(0, UserDataMgr.PlayerMemory.lastUpdateVersionTime);
     }
 
@@ -166,8 +166,8 @@ public class StartupTests
             server::StubServer.DataDir = data;
         }
         Assert.Equal(0L, UserDataMgr.PlayerMemory.lastUpdateVersionTime);
-        Assert.Null(X_SqlMgr.Instance.GetCategoryById_S(101));
+        Assert.Null(X_SqlMgr.Instance.GetCategoryById_S(20));
         BootToWizard(false);
-        App.Until(() => X_SqlMgr.Instance.GetCategoryById_S(101) != null);
+        App.Until(() => X_SqlMgr.Instance.GetCategoryById_S(20) != null);
     }
 }
