@@ -35,10 +35,11 @@ public class PT_DrabeVan : X_UIBase {
                 mshj = shj;
                 if (mshj.banner_list != null) {
                     // Banner images become dictionary keys, so two banners with the same img make
-                    // Add throw and stop the rest of this setup.
+                    // Add throw and stop the rest of this setup. The value is the banner's url, the
+                    // article a tap opens.
                     Dictionary<string, string> dic = new Dictionary<string, string>();
                     for (int i = 0; i < mshj.banner_list.Count; i++) {
-                        dic.Add(mshj.banner_list[i].img,"");
+                        dic.Add(mshj.banner_list[i].img, mshj.banner_list[i].url);
                     }
                     pageScrollDisplay.Init(dic, (string url) =>
                     {

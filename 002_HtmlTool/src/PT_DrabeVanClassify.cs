@@ -29,8 +29,8 @@ public class PT_DrabeVanClassify : X_UIBase
     /// </summary>
     private string typeName = "1";
     /// <summary>
-    /// Counts finished requests; WaitLoadIE waits for it to reach 2, so a failed request leaves the
-    /// list never filled.
+    /// Counts finished requests; WaitLoadIE waits for it to reach 2. The banner request counts even
+    /// when it fails (it has no offline cache), so the article list still shows.
     /// </summary>
     private int n = 0;
     private ralvilio mshj;
@@ -83,6 +83,8 @@ public class PT_DrabeVanClassify : X_UIBase
     }
     public override void Init()
     {
+        // The screen is reused when reopened: the count starts again for this category.
+        n = 0;
         // Message body may be missing or of another type; the title is then left unchanged.
         mralviliocat = mCommand.MsgBody() as ralviliocat;
         if (mralviliocat != null && titleT)
@@ -91,11 +93,10 @@ public class PT_DrabeVanClassify : X_UIBase
         }
         LoadDrabevan((ralvilio shj) =>
         {
+            n++;
             if (shj == null)
                 return;
             mshj = shj;
-            // Counted only on success, so a null result keeps the wait coroutine looping.
-            n++;
             if (mshj.banner_list != null)
             {
                 Dictionary<string, string> pageInfoList = new Dictionary<string, string>();
@@ -103,7 +104,7 @@ public class PT_DrabeVanClassify : X_UIBase
                 {
                     // Image urls become dictionary keys, so two banners with the same image throw
                     // on Add.
-                    pageInfoList.Add(mshj.banner_list[i].img, "");
+                    pageInfoList.Add(mshj.banner_list[i].img, mshj.banner_list[i].url);
                 }
                 pageScrollDisplay.Init(pageInfoList, (url) =>
                 {

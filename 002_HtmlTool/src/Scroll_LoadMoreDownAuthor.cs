@@ -12,7 +12,8 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 	/// </summary>
 	public LoopListView2 mLoopListView;
 	float mLoadingTipItemHeight = 100;
-	int mLoadMoreCount = 5;
+	// 与第一页（PT_KanJiaAuthor 取 1, 10）同样每页 10 条，下一页才不与之重叠
+	int mLoadMoreCount = 10;
 	private enum LoadingTipStatus : int
 	{
 		None ,
@@ -52,6 +53,9 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 	public void InitPC(bool pc)
     {
 		ispersonal = pc;
+		// 页面重开（同一个界面）时从第一页重新开始
+		page = 1;
+		mLoadingTipStatus = LoadingTipStatus.None;
 	}
 	public void Init(authorpersonal _authorpersonal)
     {
@@ -361,13 +365,14 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 		UpdateLoadingTip(item);
 		//更新处理
 		isLoaded = false;
-		// The request fetches the page after page, with mLoadMoreCount (5) items per page.
+		// The request fetches the page after page, with mLoadMoreCount (10) items per page.
 		if (!isLoaded)
 		{
-			SingletonMonoBehaviour<NetMgr>.Instance.LoadKanjiaAuthorCases_p(shj => {
+			// 个人与公司的作品各自请求，取到的追加到列表（UpdateGoods）
+			Action<int, Action> loaded = (count, append) => {
 				// A null or empty result counts as no more data and leaves the state at WaitLoad,
 				// which blocks further pull-to-load.
-				if (shj == null || shj.list.Count == 0)
+				if (count == 0)
 				{
 					Item_Update itemScript = item.GetComponent<Item_Update>();
 					if (itemScript != null)
@@ -381,14 +386,21 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 				}
 				else
 				{
-					// This resizes to mCount + 1 but does not add the fetched cases itself; the
-					// count changes only through UpdateGoods.
+					append();
 					OnDataSourceLoadMoreFinished();
 				}
 				// page advances after every response, empty or not.
 				page++;
 				isLoaded = true;
-			}, mkanjiacase, page + 1, mLoadMoreCount);
+			};
+			if (ispersonal)
+			{
+				SingletonMonoBehaviour<NetMgr>.Instance.LoadKanjiaAuthorCases_p(shj => loaded(shj == null ? 0 : shj.list.Count, () => UpdateGoods(shj)), mkanjiacase, page + 1, mLoadMoreCount);
+			}
+			else
+			{
+				SingletonMonoBehaviour<NetMgr>.Instance.LoadKanjiaAuthorCases_c(shj => loaded(shj == null ? 0 : shj.list.Count, () => UpdateGoods(shj)), mkanjiacase, page + 1, mLoadMoreCount);
+			}
 		}
 
 	}

@@ -25,7 +25,8 @@ public class Scroll_LoadMoreDownSA : MonoBehaviour {
     LoadingTipStatus mLoadingTipStatus = LoadingTipStatus.None;
 
     float mLoadingTipItemHeight = 100;
-    int mLoadMoreCount = 5;
+    // 与第一页（PT_DrabeVanClassify 取 1, 10）同样每页 10 条，下一页才不与之重叠
+    int mLoadMoreCount = 10;
     private bool isInit = true;
     /// <summary>
     /// Holds mshjnt.Count + 2, so the tip row sits at index mCount and the list has mCount + 1
@@ -47,6 +48,8 @@ public class Scroll_LoadMoreDownSA : MonoBehaviour {
         // The + 2 makes room for the two header rows ahead of the data.
         mCount = mshjnt.Count + 2;
         page = 1;
+        // 换了列表（最新/最热、另一个栏目）：提示行回到初始状态，可再上拉加载
+        mLoadingTipStatus = LoadingTipStatus.None;
         // Only the first call wires the list and its drag callbacks; later calls just resize and
         // redraw the rows.
         if (isInit) {

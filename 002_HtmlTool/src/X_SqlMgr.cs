@@ -474,7 +474,7 @@ public class X_SqlMgr : X_SingletonMonoBehaviour<X_SqlMgr>
 
     public kanjiacase GetKabjiaCase(string id)
     {
-        string query = "select * from ralviliot where id = ?";
+        string query = "select * from kanjiacaset where d_id = ?";
         var sql = new SqliteOPBase(true);
         List<kanjiacaset> data = sql._connection.Query<kanjiacaset>(query, id);
         sql._connection.Close();
@@ -530,8 +530,8 @@ public class X_SqlMgr : X_SingletonMonoBehaviour<X_SqlMgr>
     }
 
     /// <summary>
-    /// An invalid catname matches every row. Unlike the other paged lists, k is incremented before
-    /// the comparison, so startid 0 and 1 both start at the first matching row.
+    /// An invalid catname matches every row. As in the other paged lists, k counts the matching
+    /// rows before this one, so startid is a zero-based offset among them.
     /// </summary>
     public List<ralviliomes> GetRalviLioListByCat(string catname, int startid = 0, int count = 10)
     {
@@ -545,7 +545,6 @@ public class X_SqlMgr : X_SingletonMonoBehaviour<X_SqlMgr>
             {
                 if (item.cat_name == catname || !catname.IsValid())
                 {
-                    k++;
                     if (k >= startid)
                     {
                         result.Add(ralviliomes.Rect(item));
@@ -555,6 +554,7 @@ public class X_SqlMgr : X_SingletonMonoBehaviour<X_SqlMgr>
                     {
                         break;
                     }
+                    k++;
                 }
             }
         }

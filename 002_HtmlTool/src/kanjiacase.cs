@@ -37,7 +37,7 @@ public class kanjiacase
 
     /// <summary>
     /// Builds a display case from a stored row. The id parameter is not read; every value comes
-    /// from the row. head_lable is not copied, so it stays null.
+    /// from the row.
     /// </summary>
     public static kanjiacase Rect(kanjiacaset _kanjiames, string id)
     {
@@ -53,7 +53,7 @@ public class kanjiacase
         _issue.head_type = _kanjiames.head_type;
         _issue.head_id = _kanjiames.head_id;
         _issue.head_img = _kanjiames.head_img;
-        _issue.head_type = _kanjiames.head_type;
+        _issue.head_lable = _kanjiames.head_lable;
         _issue.head_name = _kanjiames.head_name;
         _issue.head_url = _kanjiames.head_url;
 
@@ -90,12 +90,12 @@ public class kanjiacaset
     public string img_list { get; set; }
 
     /// <summary>
-    /// Builds a row from a display case. d_id is not copied and stays null, which the NotNull
-    /// primary key rejects on insert unless it is set afterwards. head_lable is not copied either.
+    /// Builds a row from a display case, keyed by its d_id (NetMgr sets it to the requested id).
     /// </summary>
     public static kanjiacaset Rect(kanjiacase _kanjiames, string id)
     {
         kanjiacaset _issue = new kanjiacaset();
+        _issue.d_id = _kanjiames.d_id;
         _issue.id = _kanjiames.id;
         _issue.d_name = _kanjiames.d_name;
         _issue.d_desc = _kanjiames.d_desc;
@@ -104,7 +104,7 @@ public class kanjiacaset
         _issue.city = _kanjiames.city;
         _issue.head_id = _kanjiames.head_id;
         _issue.head_img = _kanjiames.head_img;
-        _issue.head_type = _kanjiames.head_type;
+        _issue.head_lable = _kanjiames.head_lable;
         _issue.head_name = _kanjiames.head_name;
         _issue.head_url = _kanjiames.head_url;
         // Lists are stored as JSON text, e.g. ["a","b"]; a null list is stored as the text "null".
