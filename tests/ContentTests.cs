@@ -336,6 +336,8 @@ public class ContentTests
 
         App.Boot(false);
         Application.SetInternetReachability(NetworkReachability.NotReachable);
+        App.Until(() => App.Texts().Contains("数据更新失败!"));
+        Host.Click("确定");
         App.Until(() => FeedIds("pt_kanjia").Count() == 10);
         PullUp("pt_kanjia");
         App.Until(() => FeedIds("pt_kanjia").Count() == 19);
