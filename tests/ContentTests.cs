@@ -33,7 +33,7 @@ public class ContentTests
         return s == null ? new string[0] : App.Texts(s);
     }
 
-    // 首页：第一次安装，跳过偏好向导后重启（跳过向导后底栏不显示），停在砍价首页，底栏可用
+    // 首页：第一次安装，跳过偏好向导后重启（同一进程里再次启动时静态状态留着，重启让首页与底栏从头来），停在砍价首页，底栏可用
     static void Home()
     {
         App.Boot(true);
