@@ -56,12 +56,6 @@ public static class Str
     static readonly int[] areaCode = { 45217, 45253, 45761, 46318, 46826, 47010, 47297, 47614, 48119, 49062, 49324, 49896, 50371, 50614, 50622, 50906, 51387, 51446, 52218, 52698, 52980, 53689, 54481, 55290 };
     const string letters = "ABCDEFGHJKLMNOPQRSTWXYZ";
 
-    static Str()
-    {
-        // .NET 默认不带 GB2312 编码，需先注册（SqlMgr.Compare 也用到）
-        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-    }
-
     /// <summary>
     /// 第一个字的拼音首字母（大写）；英文字母原样大写；其他字符为 #
     /// </summary>
