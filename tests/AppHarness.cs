@@ -16,10 +16,7 @@ public sealed class ServerFixture : IDisposable
 
     public ServerFixture()
     {
-        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        Port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port.ToString();
-        probe.Stop();
+        Port = App.FreePort().ToString();
         Environment.SetEnvironmentVariable("STUB_SERVER_PORT", Port);
         Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", "http://127.0.0.1:" + Port);
         Application.DataRoot = Path.Combine(Path.GetTempPath(), "htmltool-tests-" + Environment.ProcessId);
@@ -61,6 +58,16 @@ public static class App
         EngineLoop.FrameTime = 1f / 30f;
         EngineLoop.Attach();
         Host.Boot();
+    }
+
+    // 一个此刻没人监听的本机端口
+    public static int FreePort()
+    {
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     public static void Until(Func<bool> done, float seconds = 30f)

@@ -348,10 +348,7 @@ public class ContentTests
 
         Application.SetInternetReachability(null);
         string server = Environment.GetEnvironmentVariable("UNITY_STUB_SERVER");
-        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
-        probe.Start();
-        Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", "http://127.0.0.1:" + ((System.Net.IPEndPoint)probe.LocalEndpoint).Port);
-        probe.Stop();
+        Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", "http://127.0.0.1:" + App.FreePort());
         try
         {
             OpenLifestyleCategoryAndArticle();
