@@ -32,15 +32,14 @@ public class ImageLoad
         string currentfilename = "";
         if (Util.GetImageExtensionName(picpath).IsValid())
         {
-            // The cache name comes from the URL's hash code plus its extension. String.GetHashCode
-            // is not guaranteed stable across runtimes, so a cached file may not be found again
-            // after a runtime change and the picture is downloaded again.
-            currentfilename = ((int)picpath.GetHashCode()) + RectTool.RectExOther(picpath) + Util.GetImageExtensionName(picpath);
+            // The cache name comes from the first four bytes of the URL's MD5 plus its extension, so
+            // the same picture gets the same file name in every run.
+            currentfilename = BitConverter.ToInt32(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(picpath)), 0) + RectTool.RectExOther(picpath) + Util.GetImageExtensionName(picpath);
         } else
         {
             // URLs without a usable image extension are saved with a ".jpg" name, whatever their
             // real format is.
-            currentfilename = ((int)picpath.GetHashCode()) + RectTool.RectExOther(picpath) + "." + "jpg";
+            currentfilename = BitConverter.ToInt32(System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(picpath)), 0) + RectTool.RectExOther(picpath) + "." + "jpg";
         }
 
         string pathwritefile = Util.GetDirectory(saveDirectory, id) + currentfilename;
