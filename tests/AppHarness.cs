@@ -44,6 +44,7 @@ public static class App
         // 进程重启时才会清掉的静态状态
         EngineLoop.Reset();
         X_Singleton<X_UIEnterMgr>.Instance.x_ICommands.Clear();
+        ResourceMgr.DicTexs.Clear();
         Application.ResetQuit();
         Application.SetInternetReachability(null);
         if (fresh)

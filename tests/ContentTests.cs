@@ -320,8 +320,7 @@ public class ContentTests
         App.Until(() => Texts("pt_drabevancase").Contains("2026-11-28") && Texts("pt_drabevancase").Contains("装修合同里的七个细节"));
     }
 
-    // 断网：每个加载都从上次联网时写下的 SQLite 缓存回答。砍价一侧按系统报告无网络（重启后），
-    // 生活家一侧按服务器不应答（请求失败）
+    // 断网（UNITY_STUB_OFFLINE=1，请求一律失败）：每个加载都从上次联网时写下的 SQLite 缓存回答，封面从磁盘缓存读出
     [Fact]
     public void OfflineEveryLoaderAnswersFromTheCacheTheOnlineRunWrote()
     {
@@ -333,29 +332,28 @@ public class ContentTests
         App.Until(() => Screen("pt_kanjiaauthor") == null);
         OpenLifestyleCategoryAndArticle();
         App.Wait(1f);
+        // 缓存文件名每次运行都相同，重启后的新进程才找得回
+        Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/Cache/kanjia_A/-1627531469_1201_1_600x800.png"));
 
-        App.Boot(false);
-        Application.SetInternetReachability(NetworkReachability.NotReachable);
-        App.Until(() => App.Texts().Contains("数据更新失败!"));
-        Host.Click("确定");
-        App.Until(() => FeedIds("pt_kanjia").Count() == 10);
-        PullUp("pt_kanjia");
-        App.Until(() => FeedIds("pt_kanjia").Count() == 19);
-        Assert.Equal(19, FeedIds("pt_kanjia").Distinct().Count());
-        OpenCaseAndAuthor();
-        Host.Click("返回");
-        App.Until(() => Screen("pt_kanjiaauthor") == null);
-
-        Application.SetInternetReachability(null);
-        string server = Environment.GetEnvironmentVariable("UNITY_STUB_SERVER");
-        Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", "http://127.0.0.1:" + App.FreePort());
+        Environment.SetEnvironmentVariable("UNITY_STUB_OFFLINE", "1");
         try
         {
+            App.Boot(false);
+            App.Until(() => App.Texts().Contains("数据更新失败!"));
+            Host.Click("确定");
+            App.Until(() => FeedIds("pt_kanjia").Count() == 10);
+            App.Until(() => Screen("pt_kanjia").GetComponentsInChildren<Item_KJ>().Any(i => i.rawImage.texture != null));
+            PullUp("pt_kanjia");
+            App.Until(() => FeedIds("pt_kanjia").Count() == 19);
+            Assert.Equal(19, FeedIds("pt_kanjia").Distinct().Count());
+            OpenCaseAndAuthor();
+            Host.Click("返回");
+            App.Until(() => Screen("pt_kanjiaauthor") == null);
             OpenLifestyleCategoryAndArticle();
         }
         finally
         {
-            Environment.SetEnvironmentVariable("UNITY_STUB_SERVER", server);
+            Environment.SetEnvironmentVariable("UNITY_STUB_OFFLINE", null);
         }
     }
 }

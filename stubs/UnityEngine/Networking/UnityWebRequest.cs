@@ -1,7 +1,7 @@
 // 替身：Unity 引擎的 UnityWebRequest / UnityWebRequestAsyncOperation（非 Unity 源码，按本应用的调用写成）
 // 请求在工作线程上经 HttpClient 发出，进度与结果经 EngineLoop.Post 回到主线程。
 // http/https 一律发往 UNITY_STUB_SERVER（默认 http://127.0.0.1:5080），路径与查询不变，原主机名放在 Host 头里。
-// 本地路径与 file:// 从磁盘读。
+// 本地路径与 file:// 从磁盘读。没有网络（UNITY_STUB_OFFLINE=1 或宿主设为 NotReachable）时 http/https 不发出，以连接错误结束。
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -109,6 +109,11 @@ namespace UnityEngine.Networking
             {
                 if (IsHttp(url))
                 {
+                    if (Application.internetReachability == NetworkReachability.NotReachable)
+                    {
+                        // 手机没有网络：什么也不发，像连接被拒一样结束
+                        throw new HttpRequestException("offline");
+                    }
                     data = await Fetch(cancel.Token);
                 }
                 else
