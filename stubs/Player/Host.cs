@@ -1,6 +1,8 @@
 // 宿主：代替 Unity 播放器做它那一份事——准备路径与 StreamingAssets，建出带 X_Main 的场景物体，
-// 并把“触屏”操作（点击、输入、按键）交给应用；dump 打印激活的界面树及其文字。测试也用它。
+// 并把“触屏”操作（点击、拖动、输入、按键）交给应用；dump 打印激活的界面树及其文字。测试也用它。
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -35,9 +37,14 @@ public static class Host
         return go;
     }
 
-    // 按路径（GameObject.Find）或按显示的文字找到激活的物体
+    // 按路径（GameObject.Find）或按显示的文字找到激活的物体；写作 目标#n 时取场景里依次排列的第 n 个（从 1 起）
     public static GameObject Find(string target)
     {
+        int mark = target.LastIndexOf('#');
+        if (mark > 0 && int.TryParse(target.Substring(mark + 1), out int n) && n > 0)
+        {
+            return FindAll(target.Substring(0, mark)).Skip(n - 1).FirstOrDefault();
+        }
         var go = GameObject.Find(target);
         if (go != null)
         {
@@ -52,6 +59,29 @@ public static class Host
             }
         }
         return null;
+    }
+
+    // 场景顺序（先序）里全部激活的匹配物体：先按路径，再按文字
+    static IEnumerable<GameObject> FindAll(string target)
+    {
+        string[] path = target.TrimStart('/').Split('/');
+        var all = EngineLoop.SceneRoots().SelectMany(r => r.GetComponentsInChildren<Transform>()).ToList();
+        return all.Where(t => OnPath(t, path, target.StartsWith("/")))
+            .Concat(all.Where(t => t.GetComponent<Text>()?.text == target))
+            .Select(t => t.gameObject).Distinct();
+    }
+
+    // t 与其上几层的名字依次是 path 的各段（rooted 时最上一段是根）
+    static bool OnPath(Transform t, string[] path, bool rooted)
+    {
+        for (int i = path.Length - 1; i >= 0; i--, t = t.parent)
+        {
+            if (t == null || t.name != path[i])
+            {
+                return false;
+            }
+        }
+        return !rooted || t == null;
     }
 
     public static bool Click(string target)
@@ -69,6 +99,78 @@ public static class Host
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerExitHandler);
         return true;
+    }
+
+    // 拖动的帧数：手指按下后每帧移动一份
+    public const int DragFrames = 30;
+
+    // 手指在目标上按下，分 DragFrames 帧移动 (dx, dy) 屏幕像素后抬起；每走一步调用者跑一帧。
+    // 事件像 Unity 一样沿目标的层级向上发：进入、按下、开始拖动、每步拖动、结束拖动、抬起、离开；
+    // 手指按着时 Input.touches 有一个触摸，mousePosition 跟着手指，鼠标左键按下
+    public static IEnumerator Drag(string target, Vector2 move)
+    {
+        var go = Find(target);
+        if (go == null)
+        {
+            Debug.LogWarning("drag: no active object " + target);
+            yield break;
+        }
+        // 处理者在按下时定下：目标在拖动中被回收也照样收到
+        var press = ExecuteEvents.GetEventHandler<IPointerDownHandler>(go);
+        var dragger = ExecuteEvents.GetEventHandler<IDragHandler>(go);
+        var data = new PointerEventData(EventSystem.current) { pointerId = -1, position = ScreenPoint(go) };
+        Finger(data, TouchPhase.Began);
+        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerEnterHandler);
+        ExecuteEvents.Execute(press, data, ExecuteEvents.pointerDownHandler);
+        yield return null;
+        Vector2 start = data.position;
+        for (int i = 1; i <= DragFrames; i++)
+        {
+            Vector2 pos = start + move * i / DragFrames;
+            data.delta = pos - data.position;
+            data.position = pos;
+            Finger(data, TouchPhase.Moved);
+            if (i == 1)
+            {
+                ExecuteEvents.Execute(dragger, data, ExecuteEvents.beginDragHandler);
+            }
+            ExecuteEvents.Execute(dragger, data, ExecuteEvents.dragHandler);
+            yield return null;
+        }
+        ExecuteEvents.Execute(dragger, data, ExecuteEvents.endDragHandler);
+        ExecuteEvents.Execute(press, data, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerExitHandler);
+        Input.touches = new Touch[0];
+        Input.SetMouseButton(0, false);
+    }
+
+    static void Finger(PointerEventData data, TouchPhase phase)
+    {
+        Input.touches = new[] { new Touch { position = data.position, deltaPosition = data.delta, phase = phase } };
+        Input.mousePosition = data.position;
+        Input.SetMouseButton(0, true);
+    }
+
+    // 物体在屏幕上的位置（像素，左下为原点）：界面物体取矩形中心，场景物体按主相机投影
+    static Vector2 ScreenPoint(GameObject go)
+    {
+        var rt = go.transform as RectTransform;
+        var canvas = go.GetComponentsInParent<Canvas>().LastOrDefault();
+        if (rt != null && canvas != null)
+        {
+            var root = (RectTransform)canvas.transform;
+            Vector3 p = root.InverseTransformPoint(rt.TransformPoint(rt.rect.center));
+            return new Vector2(p.x - root.rect.xMin, p.y - root.rect.yMin);
+        }
+        var cam = Camera.main;
+        if (cam == null)
+        {
+            return new Vector2(Screen.width / 2f, Screen.height / 2f);
+        }
+        Vector3 local = Quaternion.Inverse(cam.transform.rotation) * (go.transform.position - cam.transform.position);
+        float tan = Mathf.Tan(cam.fieldOfView * 0.5f * Mathf.Deg2Rad);
+        float aspect = (float)Screen.width / Screen.height;
+        return new Vector2((local.x / (local.z * tan * aspect) + 1f) * Screen.width / 2f, (local.y / (local.z * tan) + 1f) * Screen.height / 2f);
     }
 
     public static bool Type(string target, string text)
@@ -122,6 +224,17 @@ public static class Host
         if (text != null && !string.IsNullOrEmpty(text.text))
         {
             sb.Append(" “").Append(text.text.Replace("\n", "⏎")).Append('”');
+        }
+        if (!(t is RectTransform) && (t.localPosition != Vector3.zero || t.localEulerAngles != Vector3.zero))
+        {
+            // 场景物体：给出本地位置与转角
+            sb.Append(" 位置").Append(t.localPosition).Append(" 转角").Append(t.localEulerAngles);
+        }
+        var raw = t.GetComponent<RawImage>();
+        if (raw != null && raw.texture != null)
+        {
+            // 显示着的图片：给出其大小
+            sb.Append(" [图 ").Append(raw.texture.width).Append('x').Append(raw.texture.height).Append(']');
         }
         var toggle = t.GetComponent<Toggle>();
         if (toggle != null)

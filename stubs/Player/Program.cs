@@ -1,13 +1,19 @@
 // 宿主程序：代替 Unity 播放器。命令（每行一条，来自标准输入）：
-//   click <路径或文字>    type <路径或文字> <文字>    key <KeyCode>    wait <秒>    dump    quit
+//   click <路径或文字>    drag <路径或文字> <dx> <dy>    type <路径或文字> <文字>    key <KeyCode>    wait <秒>    dump    quit
+//   几个物体同名或同文字时，目标写作 <路径或文字>#<n> 取第 n 个
 using System;
+using System.Collections;
 using System.Collections.Concurrent;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 using UnityEngine;
 
 static class Program
 {
+    // 进行中的拖动：每帧走一步，走完前不取下一条命令
+    static IEnumerator drag;
+
     static int Main()
     {
         Host.Prepare();
@@ -30,7 +36,14 @@ static class Program
         double waitUntil = 0;
         while (!Application.QuitRequested)
         {
-            if (clock.Elapsed.TotalSeconds >= waitUntil && commands.TryTake(out var cmd))
+            if (drag != null)
+            {
+                if (!drag.MoveNext())
+                {
+                    drag = null;
+                }
+            }
+            else if (clock.Elapsed.TotalSeconds >= waitUntil && commands.TryTake(out var cmd))
             {
                 waitUntil = Run(cmd.Trim(), clock.Elapsed.TotalSeconds);
             }
@@ -62,6 +75,16 @@ static class Program
             case "click":
                 Host.Click(arg);
                 break;
+            case "drag":
+                string[] move = arg.Split(' ');
+                if (move.Length < 3)
+                {
+                    goto default;
+                }
+                var inv = System.Globalization.CultureInfo.InvariantCulture;
+                drag = Host.Drag(string.Join(' ', move.Take(move.Length - 2)),
+                    new Vector2(float.Parse(move[move.Length - 2], inv), float.Parse(move[move.Length - 1], inv)));
+                break;
             case "type":
                 int i = arg.LastIndexOf(' ');
                 Host.Type(i < 0 ? arg : arg.Substring(0, i), i < 0 ? "" : arg.Substring(i + 1));
@@ -88,7 +111,7 @@ static class Program
                 Application.Quit();
                 break;
             default:
-                Console.WriteLine("commands: click <path|text>, type <path|text> <text>, key <KeyCode>, wait <s>, dump, quit");
+                Console.WriteLine("commands: click <path|text>, drag <path|text> <dx> <dy>, type <path|text> <text>, key <KeyCode>, wait <s>, dump, quit");
                 break;
         }
         return now;

@@ -15,7 +15,7 @@ namespace UnityEngine
             s_All.Add(this);
         }
 
-        /// <summary>启用的、标签为 MainCamera 的相机；没有则第一台启用的相机</summary>
+        /// <summary>场景里启用的、标签为 MainCamera 的相机；没有则第一台启用的相机（预制体资源里的不算）</summary>
         public static Camera main
         {
             get
@@ -24,7 +24,7 @@ namespace UnityEngine
                 Camera first = null;
                 foreach (Camera c in s_All)
                 {
-                    if (!c.isActiveAndEnabled)
+                    if (!c.isActiveAndEnabled || c.gameObject.m_IsAsset)
                         continue;
                     if (c.CompareTag("MainCamera"))
                         return c;
