@@ -38,16 +38,6 @@ public class ArTests : IDisposable
         Input.touches = new Touch[0];
     }
 
-    static void Click(GameObject go)
-    {
-        var data = new PointerEventData(EventSystem.current);
-        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerEnterHandler);
-        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
-        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
-        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
-        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerExitHandler);
-    }
-
     static void Drag(GameObject go, Vector2 to, Vector2 delta)
     {
         var data = new PointerEventData(EventSystem.current) { position = to, delta = delta };
@@ -88,7 +78,7 @@ public class ArTests : IDisposable
     static void Put(int goodsId)
     {
         int n = Placed().Length;
-        Click(Tiles().First(t => t.id == goodsId).gameObject);
+        Host.Click(Tiles().First(t => t.id == goodsId).gameObject);
         App.Until(() => Placed().Length == n + 1);
         // 摆放一秒一次
         App.Wait(1.1f);
@@ -184,7 +174,7 @@ public class ArTests : IDisposable
         // 面包屑点“现代”：回到只按风格筛，重新列出空间
         var marks = GameObject.Find(Goods + "Head/Label/Scroll/Marks").transform;
         Assert.Equal(4, marks.childCount);
-        Click(marks.GetChild(1).gameObject);
+        Host.Click(marks.GetChild(1).gameObject);
         App.Wait(0.2f);
         Assert.Equal(new[] { 1001, 1006, 1008 }, Shown());
         Assert.Equal("全部  现代  ", GameObject.Find(Goods + "Head/Label/MainText").GetComponent<Text>().text);
@@ -211,7 +201,7 @@ public class ArTests : IDisposable
         Assert.False(File.Exists(ModelCache(1001)));
         var tile = Tiles().First(t => t.id == 1002);
         // 格上的“下载”：下载并缓存，按钮随后隐去
-        Click(tile.jingdu.gameObject);
+        Host.Click(tile.jingdu.gameObject);
         App.Until(() => !tile.jingdu.gameObject.activeSelf);
         Assert.True(File.Exists(ModelCache(1002)));
 
@@ -250,7 +240,7 @@ public class ArTests : IDisposable
         Assert.True(b.isSelect);
         Assert.NotNull(b.GetComponent<Highlighter>());
         Assert.Null(a.GetComponent<Highlighter>());
-        Click(a.gameObject);
+        Host.Click(a.gameObject);
         App.Wait(0.1f);
         Assert.NotNull(a.GetComponent<Highlighter>());
         Assert.Null(b.GetComponent<Highlighter>());

@@ -45,20 +45,7 @@ public static class Host
         {
             return FindAll(target.Substring(0, mark)).Skip(n - 1).FirstOrDefault();
         }
-        var go = GameObject.Find(target);
-        if (go != null)
-        {
-            return go;
-        }
-        foreach (var root in EngineLoop.SceneRoots())
-        {
-            var text = root.GetComponentsInChildren<Text>().FirstOrDefault(t => t.text == target);
-            if (text != null)
-            {
-                return text.gameObject;
-            }
-        }
-        return null;
+        return GameObject.Find(target) ?? FindAll(target).FirstOrDefault();
     }
 
     // 场景顺序（先序）里全部激活的匹配物体：先按路径，再按文字
@@ -92,13 +79,19 @@ public static class Host
             Debug.LogWarning("click: no active object " + target);
             return false;
         }
+        Click(go);
+        return true;
+    }
+
+    // 点一下：进入、按下、抬起、点击、离开，沿物体的层级向上发
+    public static void Click(GameObject go)
+    {
         var data = new PointerEventData(EventSystem.current) { pointerId = -1 };
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerEnterHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerExitHandler);
-        return true;
     }
 
     // 拖动的帧数：手指按下后每帧移动一份
