@@ -166,7 +166,8 @@ public class ContentTests
         Host.Click("动静分区清楚，公共区域宽敞明亮。");
         App.Until(() => Texts("pt_kanjiacase").Contains("三代同堂的温馨四居"));
         Host.Click(Screen("pt_kanjiacase").GetComponentInChildren<Item_KJCase>().authorB.gameObject.name);
-        App.Until(() => Rows("pt_kanjiaauthor").Length > 2);
+        // 抬头（公司）与案例是两个请求，各自先后到达
+        App.Until(() => Rows("pt_kanjiaauthor").Length > 2 && Texts("pt_kanjiaauthor").Contains("杭州栖居装饰"));
         var texts = Texts("pt_kanjiaauthor");
         Assert.Contains("公司详情", texts);
         Assert.Contains("杭州栖居装饰", texts);
@@ -193,8 +194,8 @@ public class ContentTests
 
         // 再打开作者页（同一个界面重新初始化）：从第一页起，上拉仍能加载
         Host.Click(Screen("pt_kanjiacase").GetComponentInChildren<Item_KJCase>().authorB.gameObject.name);
-        App.Until(() => Rows("pt_kanjiaauthor").Length > 2);
-        Assert.Equal(10, AllRows("pt_kanjiaauthor", name).Count);
+        // 上次的行还在，直到两个请求的回答重建列表
+        App.Until(() => AllRows("pt_kanjiaauthor", name).Count == 10);
         PullUp("pt_kanjiaauthor");
         App.Until(() => AllRows("pt_kanjiaauthor", name).Count == 11);
     }
