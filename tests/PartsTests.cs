@@ -99,6 +99,14 @@ public class PartsTests
         }
         App.Until(() => log.Count == 8);
         Assert.Equal(new[] { "+1", "-1", "+2", "+3", "-2", "-3", "+4", "-4" }, log);
+        // 停下一个批量系列：下一批不再开始
+        log.Clear();
+        tm.AddIEX(new TaskMgr.IEX(Job(log, "x", 0.2f)), 8, 1);
+        tm.AddIEX(new TaskMgr.IEX(Job(log, "y", 0.2f)), 8, 1);
+        App.Until(() => log.Contains("+x"));
+        tm.StopIEX(8);
+        App.Wait(1f);
+        Assert.Equal(new[] { "+x", "-x" }, log);
         // 计时器：一次的、重复的（带倒计时文字）、简单计时器与取消的
         var label = new GameObject("t").AddComponent<Text>();
         int once = 0, repeat = 0, simple = 0, cancelled = 0;
@@ -258,7 +266,13 @@ public class PartsTests
         App.Wait(0.5f);
         Tap(taps.gameObject);
         App.Wait(0.5f);
-        Assert.Equal(new[] { "1", "2" }, clicks);
+        // 点击后面板在判定时间内关掉，再打开时单击照样有效
+        Tap(root);
+        root.SetActive(false);
+        root.SetActive(true);
+        Tap(root);
+        App.Wait(0.5f);
+        Assert.Equal(new[] { "1", "2", "1" }, clicks);
         Assert.Equal(new[] { "2", "1" }, taps.log);
         // 关闭按钮、选中态按钮、滑出菜单
         var panel = new GameObject("panel");
@@ -306,6 +320,21 @@ public class PartsTests
             EngineLoop.Step();
             seen.Add(lu.text.text);
         }
+        // 一轮没走完时关掉再打开：只有一个循环，文字按次序轮换
+        while (lu.text.text != lu.strs[1]) EngineLoop.Step();
+        App.Wait(0.1f);
+        lab.SetActive(false);
+        lab.SetActive(true);
+        var shown = new List<string> { lu.text.text };
+        for (int i = 0; i < 40; i++)
+        {
+            EngineLoop.Step();
+            if (lu.text.text != shown.Last()) shown.Add(lu.text.text);
+        }
+        for (int i = 1; i < shown.Count; i++)
+        {
+            Assert.Equal(lu.strs[(lu.strs.IndexOf(shown[i - 1]) + 1) % 3], shown[i]);
+        }
         Assert.Equal(3, seen.Count);        // 地面贴片：建在 CutRoot 下，换贴图后平铺并可移动纹理
         new GameObject("CutRoot");
         var quad = new Quad().QuadGameobj;
@@ -330,6 +359,12 @@ public class PartsTests
         Assert.Equal("Home", LuanguageManger.Instance.GetNameByChineseJson("首页", LangEnum.English));
         Assert.Equal("首页", LuanguageManger.Instance.GetNameByChineseJson("首页", AppConst.DefaultLangEnum));
         Assert.Equal("没有的词", LuanguageManger.Instance.GetNameByChineseJson("没有的词", LangEnum.English));
+        // 语言表里没有的词：原样返回
+        var lang = new SqlLanguage("Language.db");
+        lang._connection.Execute("create table if not exists Language (Id integer, Chinense varchar, English varchar)");
+        lang._connection.Execute("insert into Language values (1, ?, ?)", "首页", "Home");
+        Assert.Equal("Home", lang.GetNameByChineseSQL("首页", LangEnum.English));
+        Assert.Equal("没有的词", lang.GetNameByChineseSQL("没有的词", LangEnum.English));
         var skin = SkinManger.Instance.ChangeColor(AppConst.DefaltSkin);
         Assert.Equal(0.733f, skin.MainClolor.g, 3);
         // 放一个声音文件：载入后播放；再放另一个时换掉前一个
@@ -339,6 +374,17 @@ public class PartsTests
         sm.PlaySound(file);
         App.Until(() => go.GetComponent<AudioSource>().isPlaying);
         Assert.Equal("tip", go.GetComponent<AudioSource>().clip.name);
+        // 前一个还在载入时放下一个：放的是后一个，结束时只回调后一个
+        var ends = new List<string>();
+        var next = Path.Combine(Application.temporaryCachePath, "next.wav");
+        File.WriteAllBytes(next, new byte[16]);
+        sm.PlaySound(file, () => ends.Add("tip"));
+        sm.PlaySound(next, () => ends.Add("next"));
+        App.Wait(1f);
+        Assert.Equal("next", go.GetComponent<AudioSource>().clip.name);
+        go.GetComponent<AudioSource>().Stop();
+        App.Wait(1f);
+        Assert.Equal(new[] { "next" }, ends);
     }
 
     [Fact]

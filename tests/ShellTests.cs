@@ -104,6 +104,24 @@ public class ShellTests
         }
     }
 
+    // 启动时的版本检查先读应用签名，这时还没连过 Java 桥
+    [Fact]
+    public void AppHashIsReadBeforeTheBridgeIsFirstUsed()
+    {
+        EngineLoop.Reset();
+        EngineLoop.Attach();
+        int hash = AndroidJavaObject.AppHash;
+        AndroidJavaObject.AppHash = 7;
+        try
+        {
+            Assert.Equal(7, new GameObject("other").AddComponent<AndroidConnect>().GetAppHash());
+        }
+        finally
+        {
+            AndroidJavaObject.AppHash = hash;
+        }
+    }
+
     // 只有前两位更新才提示；“以后再说”关掉对话框，启动照常走完
     [Fact]
     public void OnlyANewerMajorOrMinorVersionAsksAndLaterGoesOn()
@@ -189,12 +207,18 @@ public class ShellTests
         Assert.Equal("现代简约,日式风格", mem.style);
         Assert.Equal("黑白灰色系", mem.color);
         Assert.False(mem.IsFirstSelectLike);
+        // 记住的账号留下，密码不写进偏好
+        mem.account = "13800000000";
+        mem.password = "pw123456";
+        UserDataMgr.PlayerMemory = mem;
+        Assert.DoesNotContain("pw123456", PlayerPrefs.GetString("PlayerMemoryInfo"));
 
         App.Boot(false);
         App.Until(() => Screen("pt_kanjia") != null);
         App.Wait(1f);
         Assert.Null(Screen("pt_ps_a"));
         Assert.Equal("现代简约,日式风格", UserDataMgr.PlayerMemory.style);
+        Assert.Equal("13800000000", UserDataMgr.PlayerMemory.account);
     }
 
     [Fact]

@@ -99,8 +99,7 @@ public class AndroidConnect : X_SingletonMonoBehaviour<AndroidConnect> {
         string result = "";
         string result1 = "";
         string result2 = "";
-        // This method does not call Connect, so currentAct must already be set by an earlier call;
-        // otherwise all three stay empty.
+        Connect();
         try {
             result = currentAct.Call<AndroidJavaObject>("getSystemService", "phone").Call<string>("getImei", 0);
             result1 = currentAct.Call<AndroidJavaObject>("getSystemService", "phone").Call<string>("getImei", 1);
@@ -118,8 +117,8 @@ public class AndroidConnect : X_SingletonMonoBehaviour<AndroidConnect> {
     /// </summary>
     /// <returns></returns>
     public int GetAppHash() {
-        // Also relies on currentAct from an earlier Connect; returns 0 on any exception or when no
-        // signatures exist.
+        // Returns 0 on any exception or when no signatures exist.
+        Connect();
         try {
             string packageName = currentAct.Call<string>("getPackageName");
             AndroidJavaObject packageManager = currentAct.Call<AndroidJavaObject>("getPackageManager");

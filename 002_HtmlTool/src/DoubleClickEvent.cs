@@ -25,6 +25,13 @@ public class DoubleClickEvent : MonoBehaviour, IPointerClickHandler
         StartCoroutine(checkMouseDoubleClick(eventData));
     }
 
+    // 物体关闭时协程被停下，清掉未完成的窗口，否则之后的点击都被忽略
+    private void OnDisable()
+    {
+        mouseClicksStarted = false;
+        mouseClicks = 0;
+    }
+
     IEnumerator checkMouseDoubleClick(PointerEventData eventData)
     {
         yield return new WaitForSeconds(dbClickTimeLmt);

@@ -18,6 +18,9 @@ public class LabelUpdate : MonoBehaviour
 
     private bool isPlaying;
 
+    /// <summary>最近一次开始的循环，旧的循环见到不同就停下</summary>
+    private int playId;
+
     private void OnEnable()
     {
         if (playOnEnable)
@@ -46,12 +49,13 @@ public class LabelUpdate : MonoBehaviour
 
     private IEnumerator PlayIE()
     {
+        int id = ++playId;
         isPlaying = true;
         // End or disabling clears the flag, but the loop only sees it after the current pass
-        // through the list finishes.
-        while (isPlaying)
+        // through the list finishes; a newer Play stops this loop at its next string.
+        while (isPlaying && id == playId)
         {
-            for (int i = 0; i < strs.Count; i++)
+            for (int i = 0; i < strs.Count && id == playId; i++)
             {
                 text.text = strs[i];
                 // Interval is clamped to a floor of 0.04 seconds, so zero or negative spacing

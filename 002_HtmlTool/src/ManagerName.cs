@@ -33,8 +33,8 @@ public class ManagerName
                 mangerns.Add(Sound);
                 mangerns.Add(Network);
                 mangerns.Add(Resource);
-                mangerns.Add(Timer);
-                mangerns.Add(Sound);
+                mangerns.Add(Thread);
+                mangerns.Add(Sqlite);
                 mangerns.Add(BaseFingerGuesterManger);
             }
             return mangerns;

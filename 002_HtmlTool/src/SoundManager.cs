@@ -42,6 +42,7 @@ public class SoundManager : MonoBehaviour {
     }
 
     private void CloseAllSoune() {
+        StopAllCoroutines();
         audioManger.Stop();
         audioManger.clip = null;
     }

@@ -23,8 +23,8 @@ public class SqlLanguage : SqliteOPBase
         else if (type==LangEnum.English)
         {
             // English lookup takes the first row whose Chinense column equals needvalue; with no
-            // matching row, First() throws instead of returning null.
-            return _connection.Table<Language>().Where(Str => Str.Chinense==needvalue).First().English;
+            // matching row the original Chinese text is returned.
+            return _connection.Table<Language>().Where(Str => Str.Chinense==needvalue).FirstOrDefault()?.English ?? needvalue;
         }
         else
         {

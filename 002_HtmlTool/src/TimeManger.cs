@@ -24,7 +24,8 @@ public class TimeManger : MonoBehaviour {
             return;
         }
 
-        for (var i = 0; i < timerList.Count; i++) {
+        // 从后往前，一次性的计时器到点后移出列表，不会跳过它后面的计时器
+        for (var i = timerList.Count - 1; i >= 0; i--) {
             var timer = timerList[i];
             if (timer != null) {
                 timer.Run(time);

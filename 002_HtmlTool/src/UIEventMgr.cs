@@ -10,7 +10,7 @@ public class UIEventMgr : MonoBehaviour {
     public static UIEventMgr Instance {
         get {
             if (m_self == null) {
-                m_self = new UIEventMgr();
+                m_self = new GameObject("UIEventMgr").AddComponent<UIEventMgr>();
             }
 
             return m_self;

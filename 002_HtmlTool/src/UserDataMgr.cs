@@ -81,7 +81,8 @@ public static class UserDataMgr
 
         set
         {
-            // Writes the whole object as one JSON string under the same key the getter reads.
+            // Writes the whole object, except the password, as one JSON string under the same key
+            // the getter reads.
             PlayerPrefs.SetString("PlayerMemoryInfo",JsonConvert.SerializeObject(value));
         }
     }
@@ -98,7 +99,8 @@ public class PlayerMemoryInfo
     public bool IsFirstOpenApp=true;//第一次打开软件
     public bool IsFirstLogin=true;//第一次登录
     public string account = "";//账号
-    public string password = "";//密码
+    [JsonIgnore]
+    public string password = "";//密码，不存入偏好
     public int accountType = 1;//登录方式1密码2验证码,
     
     public int appVersion;//版本号

@@ -131,10 +131,9 @@ public class X_UIManager : X_Singleton<X_UIManager> {
         }
         if (mLoadedUI != null)
         {
-            if (mLoadedUI.ContainsKey(szName))
+            // A panel already destroyed (for example by the low-memory cleanup) is skipped.
+            if (mLoadedUI.ContainsKey(szName) && mLoadedUI[szName] != null)
             {
-                // A key whose value has become null throws here, because only ContainsKey is
-                // checked.
                 mLoadedUI[szName].onCloseUI(release);
             }
         }
