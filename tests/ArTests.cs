@@ -5,6 +5,7 @@ using System.Linq;
 using HighlightingSystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SpatialTracking;
 using UnityEngine.UI;
 using Xunit;
 
@@ -36,6 +37,9 @@ public class ArTests : IDisposable
     {
         Environment.SetEnvironmentVariable("UNITY_STUB_AR", null);
         Input.touches = new Touch[0];
+        Screen.width = 1080;
+        Screen.height = 1920;
+        TrackedPoseDriver.DevicePose = new Pose(new Vector3(0f, 1.4f, 0f), Quaternion.Euler(30f, 0f, 0f));
     }
 
     static void Drag(GameObject go, Vector2 to, Vector2 delta)
@@ -89,12 +93,12 @@ public class ArTests : IDisposable
     static string ModelCache(int goodsId) { return Application.persistentDataPath + "/Goods/" + goodsId + "/model_" + goodsId; }
 
     [Fact]
-    public void WithoutArSupportTheTabOpensThe3DViewWithTheFirstUseHintOnce()
+    public void WithoutArSupportTheTabOpensThe3DView()
     {
         OpenAr(false);
         var texts = App.Texts();
         Assert.Contains("当前设备不支持AR，已切换为3D模式", texts);
-        Assert.Contains("操作提示", texts);
+        Assert.DoesNotContain("操作提示", texts);
         Assert.DoesNotContain("实景", texts);
         Assert.NotNull(GameObject.Find("ar/CamView"));
         var cam = GameObject.Find("ar/ARCamP/AR Camera").transform;
@@ -107,13 +111,11 @@ public class ArTests : IDisposable
         Assert.Equal(Vector3.zero, GameObject.Find("ar/ARCamP").transform.localEulerAngles);
         Assert.Equal(1.268967f, cam.localPosition.y, 3);
 
-        // 返回：AR 与相机画面关掉；提示只在第一次进 AR 时出现
+        // 返回：AR 与相机画面关掉
         Host.Click("返回");
         App.Wait(0.5f);
         Assert.Null(GameObject.Find("ar/ARObj"));
         Assert.Null(GameObject.Find("ar/CamView"));
-        OpenAr(false, false);
-        Assert.DoesNotContain("操作提示", App.Texts());
     }
 
     [Fact]
@@ -122,7 +124,9 @@ public class ArTests : IDisposable
         OpenAr(true);
         var texts = App.Texts();
         Assert.DoesNotContain("当前设备不支持AR，已切换为3D模式", texts);
-        Assert.DoesNotContain("操作提示", texts);
+        // 第一次进 AR 时出现操作提示
+        Assert.Contains("操作提示", texts);
+        Host.Click("关闭");
         Assert.True(GameObject.Find(Panel + "Side/RealshamT").GetComponent<Toggle>().isOn);
         Assert.True(GameObject.Find(Panel + "Side/SelectT").GetComponent<Toggle>().isOn);
         // 定位平面跟着屏幕中心在地面上的落点（手机 1.4 米高、向下 30 度：前方约 2.42 米）
@@ -149,6 +153,27 @@ public class ArTests : IDisposable
         Assert.DoesNotContain("当前设备不支持AR，已切换为3D模式", App.Texts());
         Assert.Equal(1.4f, cam.localPosition.y, 3);
         Assert.True(ARMgr.Instance.isArTrue);
+
+        // 提示只在第一次进 AR 时出现
+        Host.Click("返回");
+        OpenAr(true, false);
+        Assert.DoesNotContain("操作提示", App.Texts());
+    }
+
+    [Fact]
+    public void AfterTurningThePhoneThePlaneAndPlacementFollowTheNewScreenCentre()
+    {
+        OpenAr(true);
+        // 横屏：屏幕中心的射线仍在前方约 2.42 米处落地
+        Screen.width = 1920;
+        Screen.height = 1080;
+        App.Wait(2f);
+        var plane = GameObject.Find("ar/ARObj/AR Session Origin/Trackables/ar_planex(Clone)").transform;
+        Assert.Equal(0f, plane.position.x, 1);
+        Assert.Equal(2.42f, plane.position.z, 1);
+        OpenPicker();
+        Put(1001);
+        Assert.Equal(2.42f, Placed().Single().transform.position.z, 1);
     }
 
     [Fact]
@@ -225,6 +250,67 @@ public class ArTests : IDisposable
         Put(1001);
         Assert.Equal(2, Placed().Count(p => p.transform.Find("FromCache") != null));
         Assert.Equal(2, Placed().Select(p => p.id).Distinct().Count());
+    }
+
+    [Fact]
+    public void InArFoundationModeGoodsArePlacedOnTheTrackedFloor()
+    {
+        OpenAr(true);
+        OpenPicker();
+        // 射线打 AR 跟踪到的地面：手机走到定位平面以外，照样摆在屏幕中心的落点
+        ARHit.Instance.rayState = ARHit.RayState.arFoundation;
+        TrackedPoseDriver.DevicePose = new Pose(new Vector3(50f, 1.4f, 0f), Quaternion.Euler(30f, 0f, 0f));
+        App.Wait(0.1f);
+        Assert.Equal(50f, ARMgr.Instance.SetPos(new Vector2(540, 960)).pos.x, 1);
+        Put(1001);
+        Assert.Equal(50f, Placed().Single().transform.position.x, 1);
+        Assert.Equal(2.42f, Placed().Single().transform.position.z, 1);
+    }
+
+    [Fact]
+    public void LeavingWhileTheModelLoadsOrABrokenModelPlacesNothingAndRaisesNothing()
+    {
+        var errors = new List<string>();
+        Application.LogCallback onLog = (m, s, t) => { if (t == LogType.Exception) errors.Add(m); };
+        Application.logMessageReceived += onLog;
+        try
+        {
+            OpenAr(false);
+            OpenPicker();
+            // 缓存的模型文件坏了（只下载了一段）：摆不出来
+            File.WriteAllText(ModelCache(1002), "{\"assets\":{\"m\":{\"name\":\"m\",\"components\":[{\"type\":\"BoxCol");
+            Host.Click(Tiles().First(t => t.id == 1002).gameObject);
+            App.Wait(1.1f);
+            Assert.Empty(Placed());
+            // 模型还在下载时就返回
+            Host.Click(Tiles().First(t => t.id == 1001).gameObject);
+            Host.Click("返回");
+            App.Until(() => File.Exists(ModelCache(1001)));
+            App.Wait(1f);
+            Assert.Empty(Placed());
+            Assert.Empty(errors);
+        }
+        finally
+        {
+            Application.logMessageReceived -= onLog;
+        }
+    }
+
+    [Fact]
+    public void AFloorQuadIsHitAcrossItsWholeArea()
+    {
+        new GameObject("CutRoot");
+        var quad = new Quad().QuadGameobj;
+        quad.transform.position = new Vector3(100, 0, 100);
+        Assert.True(Physics.Raycast(new Vector3(100.9f, 1, 100.9f), Vector3.down, out RaycastHit hit, 5, ~0));
+        Assert.Same(quad, hit.collider.gameObject);
+    }
+
+    [Fact]
+    public void LayerMaskOfANameHasJustThatLayersBit()
+    {
+        Assert.Equal(1, (int)CGTools.NameToLayerMask("Default"));
+        Assert.Equal(0, (int)CGTools.NameToLayerMask("NoSuchLayer"));
     }
 
     [Fact]
@@ -333,7 +419,6 @@ public class ArTests : IDisposable
     {
         OpenAr(false);
         Host.Click("知道了");
-        Host.Click("关闭");
         // 相册目录写不进去（指向 /proc 的链接，root 也写不了）
         string dir = Application.persistentDataPath + "/DCIM/Screenshots";
         Directory.CreateDirectory(Path.GetDirectoryName(dir));

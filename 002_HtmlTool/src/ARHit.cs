@@ -19,9 +19,9 @@ public class ARHit : SingletonMonoBehaviour<ARHit>
 
     /// <summary>
     /// Screen coordinates start at the bottom-left, so this is the middle of the screen as sized
-    /// when the component was created.
+    /// now, after any rotation or resize.
     /// </summary>
-    Vector2 centerPos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);//是从左下角开始算起
+    Vector2 centerPos { get { return new Vector2(Screen.width * 0.5f, Screen.height * 0.5f); } }//是从左下角开始算起
     void Awake()
     {
         m_SessionOrigin = this.GetComponent<ARSessionOrigin>();
@@ -53,7 +53,7 @@ public class ARHit : SingletonMonoBehaviour<ARHit>
                 back = RayX(pos);
                 break;
             case RayState.arFoundation:
-                back = RayX(pos);
+                back = Ray(pos);
                 break;
             // In the all mode the AR Foundation raycast is tried first, with the physics plane as
             // the fallback.
@@ -88,7 +88,7 @@ public class ARHit : SingletonMonoBehaviour<ARHit>
                     back = RayX(pos);
                     break;
                 case RayState.arFoundation:
-                    back = RayX(pos);
+                    back = Ray(pos);
                     break;
                 case RayState.all:
                     back = Ray(pos);

@@ -134,7 +134,7 @@ public class ARMgr : X_SingletonMonoBehaviour<ARMgr>
     void SetARShowMat()
     {
         cam.GetComponent<UnityEngine.XR.ARFoundation.ARCameraBackground>().useCustomMaterial = true;
-        cam.GetComponent<UnityEngine.XR.ARFoundation.ARCameraBackground>().customMaterial = androidArMat;
+        cam.GetComponent<UnityEngine.XR.ARFoundation.ARCameraBackground>().customMaterial = Application.platform == RuntimePlatform.IPhonePlayer ? iosArMat : androidArMat;
     }
 
     /// <summary>
@@ -243,6 +243,13 @@ public class ARMgr : X_SingletonMonoBehaviour<ARMgr>
         currCreateObjId = RectTool.GetTimeStamp(true);
         CreateGoods(currGoods, null, (GameObject go) =>
         {
+            // Leaving AR or deselecting clears currGoods while the model loads, and a failed load
+            // gives no model; nothing is placed then.
+            if (currGoods == null || go == null)
+            {
+                callback?.Invoke();
+                return;
+            }
             AddToPool(currGoods.goods_id.ToString(), go, callback);
         });
     }

@@ -21,10 +21,9 @@ public sealed class ARPlaneMgrX : SingletonMonoBehaviour<ARPlaneMgrX>
     [UnityEngine.SerializeField]
     private UnityEngine.Transform transP;
     /// <summary>
-    /// Taken once at construction, so later screen rotation or resize does not move this sampling
-    /// point.
+    /// Read from the screen on each use, so it follows a rotation or resize.
     /// </summary>
-    private UnityEngine.Vector2 centerPos = new UnityEngine.Vector2(UnityEngine.Screen.width * 0.5f, UnityEngine.Screen.height * 0.5f);
+    private UnityEngine.Vector2 centerPos { get { return new UnityEngine.Vector2(UnityEngine.Screen.width * 0.5f, UnityEngine.Screen.height * 0.5f); } }
     private System.Collections.Generic.List<UnityEngine.Vector3> points = new System.Collections.Generic.List<UnityEngine.Vector3>();
     private UnityEngine.GameObject m_PlaneObj;
     private UnityEngine.Vector3 st = UnityEngine.Vector3.zero;
@@ -109,7 +108,10 @@ public sealed class ARPlaneMgrX : SingletonMonoBehaviour<ARPlaneMgrX>
             this.aRPlaneManager.enabled = false;
             this.aRPointCloudManager.enabled = false;
         }
-        this.m_PlaneObj_E.SetActive(false);
+        if (this.m_PlaneObj_E != null)
+        {
+            this.m_PlaneObj_E.SetActive(false);
+        }
     }
 
     private System.Collections.IEnumerator ARPositionIE()

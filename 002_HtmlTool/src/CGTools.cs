@@ -134,7 +134,7 @@ public class CGTools
     {
         int layermask = 0;
         int layer = LayerMask.NameToLayer(layerName);
-        if (layer != 0)
+        if (layer >= 0)
             layermask |= (1 << layer);
         return layermask;
     }

@@ -55,6 +55,7 @@ public class CaptureSetting : SingletonMonoBehaviour<CaptureSetting> {
             t.Apply();
             //编码旧版texture为jpg
             byte[] b = t.EncodeToJPG();
+            Destroy(t);
             //存进路径
             File.WriteAllBytes(_url, b);
             // The callback gets the saved path on success and null on any failure.

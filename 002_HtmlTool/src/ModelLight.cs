@@ -17,9 +17,7 @@ public class ModelLight : SingletonMonoBehaviour<ModelLight> {
     /// </summary>
     /// <param name="b"></param>
     public void SetLight(bool b) {
-        // Compares with activeInHierarchy, so under an inactive parent, passing true still calls
-        // SetActive(true) every time.
-        if (content.activeInHierarchy != b) {
+        if (content.activeSelf != b) {
             content.SetActive(b);
         }
     }

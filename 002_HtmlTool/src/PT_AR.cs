@@ -175,9 +175,9 @@ public class PT_AR:X_UIBase
                 X_SingletonMonoBehaviour<ARMgr>.Instance.Open((bool b1) => {
                     OnRePosB();
                     RealshamAr(b1);
-                    if (!b1)
+                    if (b1)
                     {
-                        // The first-use hint appears only when AR is unsupported and this is the
+                        // The first-use hint appears only when AR is supported and this is the
                         // device's first AR session.
                         CheckFirstOpenAR();
                     }

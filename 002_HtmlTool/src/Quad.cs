@@ -76,7 +76,8 @@ public class Quad
         QuadGameobj.tag = "cutPave";
         MeshFilter mf = QuadGameobj.AddComponent<MeshFilter>();
 
-        // The collider is added before the mesh is assigned, so its size may not match the quad.
+        // The collider is added before the mesh is assigned, so it is fitted to the quad's bounds
+        // afterwards.
         BoxCollider boxCollider= QuadGameobj.AddComponent<BoxCollider>();
 
         if (mf != null)
@@ -86,6 +87,8 @@ public class Quad
             mf.mesh = mesh;
 
         }
+        boxCollider.center = mesh.bounds.center;
+        boxCollider.size = mesh.bounds.size;
 
         MeshRenderer m_Renderer = QuadGameobj.AddComponent<MeshRenderer>();
 
