@@ -7,10 +7,9 @@ public class AR_Ray : SingletonMonoBehaviour<AR_Ray>
     //射线碰撞对象
     private RaycastHit hit;
     /// <summary>
-    /// Captured once when the component is created, so a later change of screen size or orientation
-    /// is not reflected.
+    /// The middle of the screen as sized now, after any rotation or resize.
     /// </summary>
-    Vector2 centerPos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+    Vector2 centerPos { get { return new Vector2(Screen.width * 0.5f, Screen.height * 0.5f); } }
     void Update()
     {
 

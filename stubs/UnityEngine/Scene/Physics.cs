@@ -18,7 +18,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// 最近的命中：启用的、所在物体激活的、层在 layerMask 里的 BoxCollider（世界空间中的有向盒）。
+        /// 最近的命中：场景里（不含载入的预制体资源）启用的、所在物体激活的、层在 layerMask 里的 BoxCollider（世界空间中的有向盒）。
         /// 起点在盒内的不算命中，同 Unity。
         /// </summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -30,7 +30,7 @@ namespace UnityEngine
             bool found = false;
             foreach (BoxCollider box in BoxCollider.All())
             {
-                if (!box.enabled || !box.gameObject.activeInHierarchy)
+                if (!box.enabled || !box.gameObject.activeInHierarchy || box.gameObject.m_IsAsset)
                     continue;
                 if (((layerMask >> box.gameObject.layer) & 1) == 0)
                     continue;
