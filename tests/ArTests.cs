@@ -191,6 +191,18 @@ public class ArTests : IDisposable
         App.Wait(0.2f);
         Assert.Equal(all, Shown());
         Assert.Contains("现代", App.Texts());
+
+        // 没有图的商品落到还在下别的商品图的格上（1006 的图正在下时格子换成 1002）：格上不留那张图
+        var sql = SingletonMonoBehaviour<SqlMgr>.Instance;
+        var g = sql.GetGoodsById(1002);
+        g.images = "";
+        sql.InsertOrReplace(g);
+        Application.RaiseLowMemory();
+        File.Delete(Directory.GetFiles(Util.GetDirectory(Util.Directory_Goods, "1006"), "*.png").Single());
+        Host.Click("现代");
+        Host.Click("上一级");
+        App.Wait(1f);
+        Assert.Null(Tiles().First(t => t.id == 1002).rawImage.texture);
     }
 
     [Fact]
@@ -217,7 +229,8 @@ public class ArTests : IDisposable
         Host.Click("确定");
         App.Wait(0.2f);
         Assert.Empty(Placed());
-        File.WriteAllText(ModelCache(1001), "{\"assets\":{\"m\":{\"name\":\"m\",\"components\":[{\"type\":\"BoxCollider\"}],\"children\":[{\"name\":\"FromCache\"}]}}}");
+        const string marked = "{\"assets\":{\"m\":{\"name\":\"m\",\"components\":[{\"type\":\"BoxCollider\"}],\"children\":[{\"name\":\"FromCache\"}]}}}";
+        File.WriteAllText(ModelCache(1001), marked);
         Put(1001);
         Assert.NotNull(Placed().Single().transform.Find("FromCache"));
         // 同一商品再摆一个：从场景里已有的那个复制，不再读取
@@ -225,6 +238,21 @@ public class ArTests : IDisposable
         Put(1001);
         Assert.Equal(2, Placed().Count(p => p.transform.Find("FromCache") != null));
         Assert.Equal(2, Placed().Select(p => p.id).Distinct().Count());
+
+        // 回到上一级后格子换了商品（下好 1006 的那格现在是 1002）：摆的是 1002 的模型，不是这格先前下好的那个
+        Host.Click("重置");
+        Host.Click("确定");
+        Host.Click("现代");
+        App.Wait(0.2f);
+        var tile2 = Tiles().First(t => t.id == 1006);
+        Host.Click(tile2.jingdu.gameObject);
+        App.Until(() => !tile2.jingdu.gameObject.activeSelf);
+        File.WriteAllText(ModelCache(1002), marked);
+        Host.Click("上一级");
+        App.Wait(0.2f);
+        Assert.Equal(1002, tile2.id);
+        Put(1002);
+        Assert.NotNull(Placed().Single().transform.Find("FromCache"));
     }
 
     [Fact]

@@ -60,12 +60,24 @@ public class PartsTests
         Assert.Equal(new[] { 301, 311, 321, 331, 341 }, x.GetGoodsCategoryType("goodsJJCategory"));
         Assert.Equal(new[] { 3, 4, 5, 6, 7, 11, 12, 15, 16, 338 }, x.GetAllCategoryToInt((int)FurnitureMode.GoodsType.Space).OrderBy(i => i));
         Assert.Equal("1801", sql.GetActivityWebsite("floorMaterialId"));
+        // 默认材质：按配置名取商品；没有这个配置时没有材质
+        Assert.Equal("浅色橡木地板", sql.GetDefaultMat("floorMaterialId").name);
+        Assert.Null(sql.GetDefaultMat("wallMaterialId"));
+        // 筛选项转成商品的字段名
+        Assert.Equal(new[] { "style", "space" }, new[] { Escape.EscStr(FurnitureMode.GoodsType.Style), Escape.EscStr(FurnitureMode.GoodsType.Space) });
         Assert.Equal(new[] { "家具", "灯具" }, sql.GetOrderGoodsCategory().Select(c => c.name));
         // 写回一行后按 id 读到新值
         var g = sql.GetGoodsById(1008);
         g.name = "岩板圆茶几";
         sql.InsertOrReplace(g);
         Assert.Equal("岩板圆茶几", sql.GetGoodsById_S(1008).name);
+        // 家具类型筛选：没填空间、风格的商品不挑空间、风格
+        g.space = null;
+        g.style = null;
+        sql.InsertOrReplace(g);
+        var fm = new GameObject("fm").AddComponent<FurnitureGoodsMode>();
+        fm.Space = "4";
+        Assert.Equal(new[] { 1004, 1006, 1008, 1801, 1802 }, Ids(sql.GetGoodsListByType(fm)));
         Assert.Equal(10, sql.GetGoodsList().Count);
     }
 
@@ -358,6 +370,23 @@ public class PartsTests
         App.Wait(0.5f);
         Assert.Equal(new[] { "a:布艺三人沙发", "a:1001", "a:皮质单人沙发", "a:1002", "a" }, log);
         Assert.True(File.Exists(Util.GetDirectory(Util.Directory_Goods, "1002") + "model_1002"));
+        // 停下正在下的一组后再加另一组：停下的那组下完手上这个就结束
+        log.Clear();
+        dm.AddDownLoad_goods("c", goods);
+        dm.StopDownLoad_goods("c");
+        dm.AddDownLoad_goods("d", goods.Take(1).ToList());
+        App.Until(() => log.Contains("d"));
+        Assert.Equal(new[] { "c:布艺三人沙发", "c:1001", "c", "d:布艺三人沙发", "d:1001", "d" }, log);
+        // 样板间的队列同样
+        var rooms = goods.Select(x => new model_sample_room { sample_room_id = x.goods_id, sample_id = x.goods_id, name = x.name, source_url_android = x.source_url_android }).ToList();
+        dm.OnDownloadEnd_S.AddListener((ids, id) => log.Add(ids + ":" + id));
+        log.Clear();
+        dm.AddDownLoad_sample_Rooms("e", rooms);
+        dm.StopDownLoad_sample_Rooms("e");
+        dm.AddDownLoad_sample_Rooms("f", rooms.Take(1).ToList());
+        App.Until(() => log.Contains("f:1001"));
+        App.Wait(0.5f);
+        Assert.Equal(new[] { "e:1001", "f:1001" }, log);
         // 下好的模型按 HttPItemX 的读法（先解密）装成物体
         GameObject model = null;
         dm.StartCoroutine(new HttPItemX().LoadGoodsModel(goods[0], null, m => model = m));

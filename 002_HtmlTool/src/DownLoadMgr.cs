@@ -60,13 +60,13 @@ public class DownLoadMgr : SingletonMonoBehaviour<DownLoadMgr>
             goods.Add(ids, temp);
             goods_Ids.Add(ids);
         }
-        // Only one goods coroutine runs at a time; a later add while it runs re-enables
-        // downloading instead of starting another.
+        // Only one goods coroutine runs at a time; adding the stopped current group again while it
+        // runs re-enables it instead of starting another.
         if (!downloadGoods)
             StartCoroutine(DownloadGoods());
         else
         {
-            if (!downloadGing)
+            if (!downloadGing && currGIds == ids)
                 downloadGing = true;
         }
     }
@@ -168,7 +168,7 @@ public class DownLoadMgr : SingletonMonoBehaviour<DownLoadMgr>
             StartCoroutine(DownloadSample_room());
         else
         {
-            if (!downloadSing)
+            if (!downloadSing && currSIds == ids)
                 downloadSing = true;
         }
     }

@@ -9,10 +9,10 @@ public class Escape {
         // Unlisted types leave the empty string.
         switch (furnitureMode) {
             case FurnitureMode.GoodsType.Style:
-                str = "space";
+                str = "style";
                 break;
             case FurnitureMode.GoodsType.Space:
-                str = "style";
+                str = "space";
                 break;
             case FurnitureMode.GoodsType.Brand:
                 str = "brand";

@@ -74,6 +74,15 @@ public class Item_H_PTARGoods : Item_H
 	{
 		base.Init (t);
 		model_Goods = t as model_goods;
+		// A cell given other goods drops the previous goods' model and stops its download.
+		if (id != model_Goods.goods_id)
+		{
+			if (loadObjTask != null)
+			{
+				loadObjTask.Stop ();
+			}
+			currObj = null;
+		}
 		string name = model_Goods.name;
 		// Names longer than nine characters are cut to seven plus "...", so a 12-character name
 		// shows as 10 characters.
@@ -92,7 +101,10 @@ public class Item_H_PTARGoods : Item_H
 			{
 				rawImage.texture = null;
 			}
-
+			if (loadImageTask != null)
+			{
+				loadImageTask.Stop ();
+			}
 		}
 	}
 
@@ -243,8 +255,8 @@ public class Item_H_PTARGoods : Item_H
 		Vector2 srcRect = temp.size;
 		temp = rawImage.GetComponent<RectTransform> ().rect;
 		Vector2 target = temp.size;
-		// Scales the native size so it fits the parent on the tighter axis while keeping its
-		// aspect; a 200x100 image in a 100x100 parent becomes 100x50.
+		// Scales the native size so it covers the parent while keeping its aspect; a 200x100 image
+		// in a 100x100 parent stays 200x100.
 		Vector2 finalSize = (target.x / srcRect.x > target.y / srcRect.y) ? target * srcRect.y / target.y : target * srcRect.x / target.x;
 		rawImage.GetComponent<RectTransform> ().sizeDelta = finalSize;
 	}

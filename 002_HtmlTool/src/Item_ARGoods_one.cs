@@ -52,6 +52,16 @@ public class Item_ARGoods_one : Item_H
         // t must be a model_goods. The tile's id then follows its goods_id.
         base.Init(t);
         model_Goods = t as model_goods;
+        //换了商品：停掉上一个商品的模型下载，不留它的模型
+        if (id != model_Goods.goods_id)
+        {
+            if (loadObjTask != null)
+            {
+                loadObjTask.Stop();
+            }
+            currObj = null;
+            loading.SetActive(false);
+        }
         id = model_Goods.goods_id;
         //判断是不是已经下载过的
         CheckLoaded();
@@ -61,6 +71,10 @@ public class Item_ARGoods_one : Item_H
         if (url.IsValid())
         {
             LoadImg();
+        }
+        else if (loadImageTask != null)
+        {
+            loadImageTask.Stop();
         }
     }
 

@@ -204,14 +204,11 @@ public class Scroll_ARGoods : MonoBehaviour
     void StartLoadAsync()
     {
         StartLoad();//异步加载数据
-        // The grid is first built after a fixed 0.6 s, on the assumption that the category lists
-        // have loaded by then.
-        Invoke("StartLoadDo", 0.6f);
     }
     async void StartLoad()
     {
-        // Runs on a worker thread; the fields are assigned there and read later on the main
-        // thread.
+        // Runs on a worker thread; the fields are assigned there and read on the main thread once
+        // it has finished: the grid is first built 0.6 s after that.
         await System.Threading.Tasks.Task.Run(() =>
         {
             fg = X_SingletonMonoBehaviour<X_SqlMgr>.Instance.GetAllCategoryToInt((int)FurnitureMode.GoodsType.Style);
@@ -221,6 +218,7 @@ public class Scroll_ARGoods : MonoBehaviour
             kj = X_SingletonMonoBehaviour<X_SqlMgr>.Instance.GetAllCategoryToInt((int)FurnitureMode.GoodsType.Space);
         }
         );
+        Invoke("StartLoadDo", 0.6f);
     }
     void StartLoadDo()
     {

@@ -516,10 +516,9 @@ public class SqlMgr : SingletonMonoBehaviour<SqlMgr>
                 foreach (var model in query)
                     if (model.status >= 0)
                     {
-                        // space and style are split without a validity check, so a null column
-                        // throws here, unlike the IsValid-guarded overload above.
-                        var space = model.space.Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries).ToList();
-                        var style = model.style.Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries).ToList();
+                        // A null space or style column counts as empty, as in the overload above.
+                        var space = (model.space ?? "").Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries).ToList();
+                        var style = (model.style ?? "").Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries).ToList();
                         var goodsType = model.goods_type;
                         // goods_type is a single int, so this list always holds exactly one string
                         // and the Count == 0 branch cannot apply. For example, 12 gives ["12"].
@@ -544,8 +543,8 @@ public class SqlMgr : SingletonMonoBehaviour<SqlMgr>
             var list = GetGoodsListBySearch(furnitureGoodsMode.SearchName);
             for (var x = 0; x < list.Count; x++)
             {
-                var space = list[x].space.Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries).ToList();
-                var style = list[x].style.Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries).ToList();
+                var space = (list[x].space ?? "").Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries).ToList();
+                var style = (list[x].style ?? "").Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries).ToList();
                 var goodsType = list[x].goods_type;
                 var goodsTypes = goodsType.ToString().Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries)
                     .ToList();
@@ -1397,9 +1396,9 @@ public class SqlMgr : SingletonMonoBehaviour<SqlMgr>
                 }
 
         dbBase._connection.Close();
-        // If no active config row matches name, id stays null and int.Parse throws. A matching row
-        // whose value is not an integer also throws.
-        return GetGoodsById(int.Parse(id));
+        // If no active config row matches name, there is no material. A matching row whose value is
+        // not an integer throws.
+        return id == null ? null : GetGoodsById(int.Parse(id));
     }
 
     //获取活动的网址
