@@ -3,6 +3,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
@@ -131,6 +133,74 @@ public class StartupTests
         Assert.Equal(BundleSys.GetMD5HashFromFile(ResDir + "pt_homepage.bin"), list.androidres["pt_homepage.bin"]);
     }
 
+    // 资源版本更新、有一个包变了：Init 报完成时这个包已存好并记下
+    [Fact]
+    public void UpdateReportsDoneOnlyAfterTheChangedBundleIsSaved()
+    {
+        BootToWizard(true);
+        string views = server::StubServer.ViewsDir;
+        string copy = Path.Combine(Application.DataRoot, "views-copy");
+        Directory.CreateDirectory(copy);
+        foreach (var f in Directory.GetFiles(views, "*.prefab"))
+        {
+            File.Copy(f, Path.Combine(copy, Path.GetFileName(f)), true);
+        }
+        string splash = Path.Combine(copy, "uisplash.prefab");
+        File.WriteAllText(splash, "{ " + File.ReadAllText(splash).Trim().Substring(1));
+        server::StubServer.ViewsDir = copy;
+        Environment.SetEnvironmentVariable("STUB_SERVER_RES_VERSION", "1.0.9");
+        try
+        {
+            string recorded = null;
+            X_SingletonMonoBehaviour<BundleUpdate>.Instance.Init(null, b => recorded = LocalList().androidres["uisplash.bin"]);
+            App.Until(() => recorded != null);
+            App.Wait(1f);
+            Assert.Equal(BundleSys.GetMD5HashFromFile(ResDir + "uisplash.bin"), recorded);
+            Assert.Equal("1.0.9", LocalList().version_android);
+        }
+        finally
+        {
+            server::StubServer.ViewsDir = views;
+            Environment.SetEnvironmentVariable("STUB_SERVER_RES_VERSION", null);
+        }
+    }
+
+    // 同一个包先留着用、再用完即卸，之后再载仍建得出物体
+    [Fact]
+    public void BundleKeptThenUnloadedStillLoadsAgain()
+    {
+        BootToWizard(true);
+        foreach (bool unload in new[] { false, true, false })
+        {
+            GameObject got = null;
+            BundleUpdate.LoadAsync("model.bin", unload, false, o => got = o);
+            App.Until(() => got != null, 3f);
+            App.Wait(0.5f);
+            UnityEngine.Object.Destroy(got);
+        }
+    }
+
+    // 加密的文本与数据解得回原样；写文件的格式与服务器写的列表相同
+    [Fact]
+    public void EncryptedTextAndDataDecryptBackUnchanged()
+    {
+        string text = "{\"id\":\"homeappmr\",\"version_android\":\"1.0.1\",\"说明\":\"资源列表\"}";
+        string path = Path.Combine(Application.persistentDataPath, "list.txt");
+        BundleSys.WriteTextFile(path, text, true);
+        Assert.Equal(text, BundleSys.ReadTextFile(path, true));
+        Assert.Equal(text, BundleSys.TextEnDes(BundleSys.TextEnDes(text), false));
+        Assert.Equal(text, BundleSys.TextEnDes(BundleSys.DataEnDes(Encoding.UTF8.GetBytes(text)), false));
+        Assert.Equal(text, Encoding.UTF8.GetString(AssetBundleAes.Decrypt(AssetBundleAes.Encrypt(Encoding.UTF8.GetBytes(text)))));
+    }
+
+    // 外部写入目录（安卓上）写得进文件
+    [Fact]
+    public void OuterWritePathTakesAFile()
+    {
+        File.WriteAllText(AppConst.outerWritePath + "note.txt", "笔记");
+        Assert.Equal("笔记", File.ReadAllText(AppConst.outerWritePath + "note.txt"));
+    }
+
     // 表同步（启动时的 ResourceManager.UpdateData）写进 SQLite，X_SqlMgr 读得回分类
     [Fact]
     public void TableSyncWritesCategoriesThatX_SqlMgrReadsBack()
@@ -139,6 +209,15 @@ public class StartupTests
         App.Until(() => X_SqlMgr.Instance.GetCategoryById_S(20) != null);
         Assert.Equal("简约", X_SqlMgr.Instance.GetCategoryById_S(20).category_name);
         Assert.NotEqual(0, UserDataMgr.PlayerMemory.lastUpdateVersionTime);
+        // 回答的 code 不是 200：报失败，同步时间不动
+        var memory = UserDataMgr.PlayerMemory;
+        memory.lastUpdateVersionTime = 1;
+        UserDataMgr.PlayerMemory = memory;
+        float got = 0;
+        typeof(ResourceManager).GetMethod("GetTablesCallback", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(X_SingletonMonoBehaviour<ResourceManager>.Instance, new object[] { "{\"code\":500,\"msg\":\"忙\",\"data\":null}", (Action<float>)(f => got = f) });
+        Assert.Equal(-1f, got);
+        Assert.Equal(1L, UserDataMgr.PlayerMemory.lastUpdateVersionTime);
     }
 
     // 同步失败（服务器回了读不懂的行）不记下同步时间，下次启动再要这些行

@@ -229,9 +229,9 @@ public class AppConst
                 case RuntimePlatform.IPhonePlayer:
                     return Application.temporaryCachePath + "/";
                 case RuntimePlatform.Android:
-                    // On Android, dataPath points inside the APK, so this path may not be writable
-                    // there.
-                    return Application.dataPath.ToString().Replace("/Assets", "") + "/Data/";
+                    // On Android, dataPath points inside the APK, which cannot be written; the
+                    // persistent data folder can.
+                    return Application.persistentDataPath + "/";
 
                 // Every path ends with a slash, so callers add only a file name.
                 default: return Application.persistentDataPath + "/";

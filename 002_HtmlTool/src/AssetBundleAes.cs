@@ -7,6 +7,7 @@ public class AssetBundleAes
         var symmetricKey = new RijndaelManaged();
         symmetricKey.Key = Encoding.UTF8.GetBytes("AES_KEY_PLACEHOLDER_0123456789AB");
         symmetricKey.Mode = CipherMode.CBC;
+        symmetricKey.IV = new byte[16];
         symmetricKey.Padding = PaddingMode.PKCS7;
         return symmetricKey.CreateEncryptor().TransformFinalBlock(bytes, 0, bytes.Length);
     }
@@ -16,6 +17,7 @@ public class AssetBundleAes
         var symmetricKey = new RijndaelManaged();
         symmetricKey.Key = Encoding.UTF8.GetBytes("AES_KEY_PLACEHOLDER_0123456789AB");
         symmetricKey.Mode = CipherMode.CBC;
+        symmetricKey.IV = new byte[16];
         symmetricKey.Padding = PaddingMode.PKCS7;
         return symmetricKey.CreateDecryptor().TransformFinalBlock(bytes, 0, bytes.Length);
     }

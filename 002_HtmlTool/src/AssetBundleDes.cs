@@ -93,7 +93,8 @@ public class AssetBundleDes
         byte[] buffer = new byte[data.Length];
         MemoryStream stream = new MemoryStream(data);
         CryptoStream stream2 = new CryptoStream(stream, algorithm.CreateDecryptor(), CryptoStreamMode.Read);
-        stream2.ReadAtLeast(buffer, buffer.Length, false);
+        // 去掉填充后的长度比密文短，只返回读到的部分
+        System.Array.Resize(ref buffer, stream2.ReadAtLeast(buffer, buffer.Length, false));
         stream2.Close();
         stream.Close();
         return buffer;

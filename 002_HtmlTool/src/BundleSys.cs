@@ -56,7 +56,8 @@ public class BundleSys
         string text = "";
         if (enDes)
         {
-            text = Encoding.UTF8.GetString(AssetBundleDes.AESEncrypt(data, aeskey.strIV));
+            // 密文是任意字节，按 Base64 写成文本才解得回
+            text = Convert.ToBase64String(AssetBundleDes.AESEncrypt(data, aeskey.strIV));
         }
         else
         {
@@ -78,10 +79,11 @@ public class BundleSys
         }
         else
         {
-            bytes = AssetBundleDes.AESDecrypt(Encoding.UTF8.GetBytes(cont), aeskey.strIV);
+            bytes = AssetBundleDes.AESDecrypt(Convert.FromBase64String(cont), aeskey.strIV);
         }
 
-        string c = Encoding.UTF8.GetString(bytes);
+        // 密文以 Base64 文本给出，解密时读回同样的文本
+        string c = enDes ? Convert.ToBase64String(bytes) : Encoding.UTF8.GetString(bytes);
         bytes = null;
         return c;
     }

@@ -129,7 +129,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
         }
 
         bool bCount = false;
-        while (NeedDownFiles.Count  >0)
+        while (NeedDownFiles.Count + NeedDownSFiles.Count > 0)
         {
             if (NeedDownSFiles.Count == 0 && !bCount)
             {
@@ -145,7 +145,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
             }
             yield return null;
         }
-        // The loop ends once the last file is under way; the bar then goes to the end.
+        // The loop ends once the last file has been saved; the bar then goes to the end.
         if (tNeedCount > 0) { initing?.Invoke(1); }
         
         StopCoroutine(AwaitInit(inited_S, initing));
@@ -174,17 +174,13 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
         if (NeedDownSFiles.Count > 0)
         {
             file = NeedDownSFiles[0];
-
-            NeedDownSFiles.RemoveAt(0);
         }
         else
         {
             file = NeedDownFiles[0];
-
-            NeedDownFiles.RemoveAt(0);
             isSF = false;
         }
-
+        // 文件存好（或放弃）后才从列表里去掉，AwaitInit 据此等到下载完
         var url = UrlUtil.SERVER_RES_URL + file;
         var saveP = UrlUtil.LOCAL_RES_PATH + file;
         if (isSF)
@@ -200,6 +196,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
         if (!IsUnderFolder(saveBase, saveP))
         {
             isDownLoaded = false;
+            (isSF ? NeedDownSFiles : NeedDownFiles).RemoveAt(0);
             DownLoadRes();
             return;
         }
@@ -262,6 +259,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
               
                 isDownLoaded = false;
             }
+            (isSF ? NeedDownSFiles : NeedDownFiles).RemoveAt(0);
             DownLoadRes();
         }, true, saveP));
     }
@@ -472,6 +470,8 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
                 abq = null;
             }
 
+            // 依赖包要等主包的物体建好后才卸载，不然会出现MISSING
+            var deps = new List<AssetBundle>();
             if (abmf)
             {
                 string[] names = abmf.GetAllDependencies(name);
@@ -487,7 +487,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
                     {
                         if (unload)
                         {
-                            abq.assetBundle.Unload(false);
+                            deps.Add(abq.assetBundle);
                         }
                         else
                         {
@@ -549,6 +549,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
                 if (unload)
                 {
                     assetBundle.Unload(false);
+                    abdic.Remove(name);
                 }
                 Resources.UnloadUnusedAssets();
             }
@@ -557,6 +558,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
                 action?.Invoke(null);
                 ok?.Invoke(false);
             }
+            deps.ForEach(d => d.Unload(false));
         }
     }
 
@@ -593,6 +595,8 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
             },isDes);
         }
 
+        // 依赖包要等主包的物体建好后才卸载
+        var deps = new List<AssetBundle>();
         if (abmf)
         {
             string[] names = abmf.GetAllDependencies(name);
@@ -608,7 +612,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
                     {
                         if (unload)
                         {
-                            _ab.Unload(false);
+                            deps.Add(_ab);
                         }
                         else
                         {
@@ -659,6 +663,7 @@ public class BundleUpdate : X_SingletonMonoBehaviour<BundleUpdate>
             action?.Invoke(obj);
             obj = null;
         }
+        deps.ForEach(d => d.Unload(false));
     }
  
     private static GameObject InitObj(AssetBundle ab, string name, bool around = false)

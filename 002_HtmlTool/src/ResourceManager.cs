@@ -58,8 +58,9 @@ public class ResourceManager : X_SingletonMonoBehaviour<ResourceManager>
         GUIConsole.Instance.HandleLog("create sql table end..." + DateTime.Now, "", LogType.Assert);
     }
     /// <summary>
-    /// With no network the callback gets -1 and nothing else happens. Tables are created only while
-    /// lastUpdateVersionTime is still 0, which is the first run.
+    /// With no network, or when creating the tables fails, the callback gets -1 and nothing else
+    /// happens. Tables are created only while lastUpdateVersionTime is still 0, which is the first
+    /// run.
     /// </summary>
     public void UpdateData(System.Action<float> action = null)
     {
@@ -87,14 +88,16 @@ public class ResourceManager : X_SingletonMonoBehaviour<ResourceManager>
             {
                 action(-1);
             }
+            // 表没建成就不同步：不记同步时间，下次启动再建
+            return;
         }
 
         GUIConsole.Instance.HandleLog("session table list   start ..." + DateTime.Now, "", LogType.Assert);
         UpdateTables(action);
     }
     /// <summary>
-    /// When deserialising or writing fails the callback gets -1 and the stored version time stays,
-    /// so the rows are asked again. Otherwise it advances, even when the code is not 200.
+    /// When the code is not 200, or deserialising or writing fails, the callback gets -1 and the
+    /// stored version time stays, so the rows are asked again. Otherwise it advances.
     /// </summary>
     void GetTablesCallback(object obj, Action<float> action)
     {
@@ -115,6 +118,14 @@ public class ResourceManager : X_SingletonMonoBehaviour<ResourceManager>
             if (packet.code == 200)
             {
                 WriteToSql(packet.data);
+            }
+            else
+            {
+                if (action != null)
+                {
+                    action(-1);
+                }
+                return;
             }
 
             // 1.5 is the success value passed to the progress callback.
@@ -211,6 +222,8 @@ public class ResourceManager : X_SingletonMonoBehaviour<ResourceManager>
         {
             try
             {
+                // 关掉开着事务的连接（未提交的写入随之回滚），再换新连接
+                sqlite._connection.Close();
                 sqlite = new SqliteOPBase(true);
                 sqlite.CreatTable<T>(list);
             }
