@@ -108,7 +108,7 @@ public static class UpdateServer
             version_android = version,
             mainfest = Manifest,
             updated = true,
-            // BundleUpdate 用 scripts_ios 列出要下的脚本，再用 scripts_android 核对 MD5
+            // BundleUpdate 用 scripts_android 列出要下的脚本并核对 MD5
             scripts_ios = scripts,
             scripts_android = scripts,
             androidres = res
