@@ -297,6 +297,14 @@ public class ContentTests
         App.Until(() => Screen("pt_drabevancase") == null && Screen("pt_drabevan") != null);
     }
 
+    // 正文以图片开头：它和后面的图片都不丢
+    [Fact]
+    public void ArticleBodyStartingWithAPictureKeepsEveryPicture()
+    {
+        var gt = HtmlTool.HtmlToGT.ConvertGT("<p><img src=\"a.png\"/></p><p>装修前先把预算分成三块。</p><p><img src=\"b.png\"/></p><p>备用金留一成。</p>", new List<string>() { "&nbsp;" });
+        Assert.Equal(new[] { "a.png", "b.png" }, gt.Where(g => g.GorT).Select(g => g.content));
+    }
+
     static void OpenCaseAndAuthor()
     {
         ScrollTo("pt_kanjia", "客厅与餐厅打通，白墙配原木色，收纳藏进墙里。");

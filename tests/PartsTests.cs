@@ -374,6 +374,10 @@ public class PartsTests
         Assert.Contains("\"code\"", got.OfType<string>().Single());
         Assert.Contains(true, got);
         Assert.Equal(File.ReadAllBytes(save), got.OfType<byte[]>().Single());
+        // 存成文件的下载也把内容交给回调
+        net.DownDataFile(goods[0].images, got.Add, null, true, save + "2");
+        App.Until(() => got.Count == 4);
+        Assert.Equal(File.ReadAllBytes(save), got[3]);
     }
 
     [Fact]
@@ -433,11 +437,12 @@ public class PartsTests
         var goods = sql.GetGoodsById(1001);
         goods.source_url_android = goods.source_url_ios = "http://model.homeapp.example/goods/none/model_none.assetbundle";
         tm.StartCoroutine(new HttPItemX().LoadGoodsModelA(goods, null, ok => got.Add(ok)));
+        tm.StartCoroutine(new HttPItemX().LoadGoodsModel(goods, null, m => got.Add(m)));
         var after = new List<string>();
         tm.AddIEX(new TaskMgr.IEX(Job(after, "after", 0f)), 6, 1);
-        App.Until(() => got.Count == 3 && after.Count == 2);
+        App.Until(() => got.Count == 4 && after.Count == 2);
         App.Wait(0.5f);
-        Assert.Equal(new object[] { null, null, false }, got.OrderBy(o => o is bool));
+        Assert.Equal(new object[] { null, null, null, false }, got.OrderBy(o => o is bool));
         Assert.False(File.Exists(Util.GetDirectory(Util.Directory_Cache, "common") + "none_300x300"));
         Assert.Empty(Directory.GetFiles(Util.GetDirectory(Util.Directory_Cache, "bad")));
         Assert.False(File.Exists(Util.GetDirectory(Util.Directory_Goods, "1001") + "model_none"));

@@ -53,7 +53,8 @@ public class HttPItemX
             }
             else
             {
-                callback?.Invoke(www.downloadHandler.data);
+                // A file handler gives no raw data, so the saved file is read back instead.
+                callback?.Invoke(www.downloadHandler is DownloadHandlerFile ? File.ReadAllBytes(savePath) : www.downloadHandler.data);
                 callback1?.Invoke(true);
             }
             www.Dispose();
@@ -381,8 +382,9 @@ public class HttPItemX
                     processCallback?.Invoke(www.downloadProgress);
                     yield return new WaitForEndOfFrame();
                 }
-                // The freshly downloaded bytes are cached under savePath before loading, so the
+                // Bytes downloaded without error are cached under savePath before loading, so the
                 // next call with localFirst reads the local copy.
+                if (www.error == null)
                 using (FileStream stream = new FileStream(savePath, FileMode.Create, FileAccess.ReadWrite))
                 {
                     stream.Write(www.downloadHandler.data, 0, www.downloadHandler.data.Length);

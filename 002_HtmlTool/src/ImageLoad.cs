@@ -226,13 +226,13 @@ public class ImageLoad
     {    {
             WWW www = new WWW(picpath);
             yield return www;
-            // The existence check and the save both use picpath itself as the file path, so this
-            // only saves when picpath is a writable local path.
-            if (!File.Exists(picpath))
+            // The bytes are cached where LoadTool looks for them, by the file name in the address.
+            string filePath = Util.GetDirectory(Util.Directory_Cache, "common") + Util.GetFileNamePrefix(picpath);
+            if (!File.Exists(filePath))
             {
                 if (www.error == "" || www.error == null)
                 {
-                    FileUtil.FileSavePngFile(www.bytes, picpath, "", null);
+                    FileUtil.FileSavePngFile(www.bytes, filePath, "", null);
                 }
             }
             Texture2D texture2d = www.texture;

@@ -105,7 +105,7 @@ public class NetMgr : SingletonMonoBehaviour<NetMgr>
                 // The response is wrapped in a GetedHttp envelope; its data field is serialised
                 // again to a string and parsed into the target type.
                 GetedHttp http = JsonConvert.DeserializeObject<GetedHttp>(GameObjectEx.ToStringSafe(obj));
-                item = JsonConvert.DeserializeObject<kanjia>(GameObjectEx.ToStringSafe(http.data));
+                item = JsonConvert.DeserializeObject<kanjia>(GameObjectEx.ToStringSafe(http.data)) ?? throw new JsonException("no data");
                 fromNet = true;
             }
             catch
@@ -174,6 +174,8 @@ public class NetMgr : SingletonMonoBehaviour<NetMgr>
             {
                 GetedHttp http = JsonConvert.DeserializeObject<GetedHttp>(GameObjectEx.ToStringSafe(obj));
                 item = JsonConvert.DeserializeObject<authorcompany>(GameObjectEx.ToStringSafe(http.data));
+                // As for designers, the requested id keys the cached row.
+                item.id = id;
                 fromNet = true;
             }
             catch
@@ -209,7 +211,7 @@ public class NetMgr : SingletonMonoBehaviour<NetMgr>
             try
             {
                 GetedHttp http = JsonConvert.DeserializeObject<GetedHttp>(GameObjectEx.ToStringSafe(obj));
-                item = JsonConvert.DeserializeObject<authorPcaseL>(GameObjectEx.ToStringSafe(http.data));
+                item = JsonConvert.DeserializeObject<authorPcaseL>(GameObjectEx.ToStringSafe(http.data)) ?? throw new JsonException("no data");
                 fromNet = true;
             }
             catch
@@ -245,7 +247,7 @@ public class NetMgr : SingletonMonoBehaviour<NetMgr>
             try
             {
                 GetedHttp http = JsonConvert.DeserializeObject<GetedHttp>(GameObjectEx.ToStringSafe(obj));
-                item = JsonConvert.DeserializeObject<authorCcaseL>(GameObjectEx.ToStringSafe(http.data));
+                item = JsonConvert.DeserializeObject<authorCcaseL>(GameObjectEx.ToStringSafe(http.data)) ?? throw new JsonException("no data");
                 fromNet = true;
             }
             catch
@@ -319,7 +321,7 @@ public class NetMgr : SingletonMonoBehaviour<NetMgr>
             try
             {
                 GetedHttp http = JsonConvert.DeserializeObject<GetedHttp>(GameObjectEx.ToStringSafe(obj));
-                item = JsonConvert.DeserializeObject<ralvilio>(GameObjectEx.ToStringSafe(http.data));
+                item = JsonConvert.DeserializeObject<ralvilio>(GameObjectEx.ToStringSafe(http.data)) ?? throw new JsonException("no data");
                 fromNet = true;
             }
             catch
@@ -378,7 +380,7 @@ public class NetMgr : SingletonMonoBehaviour<NetMgr>
             try
             {
                 GetedHttp http = JsonConvert.DeserializeObject<GetedHttp>(GameObjectEx.ToStringSafe(obj));
-                item = JsonConvert.DeserializeObject<ralviliomesL>(GameObjectEx.ToStringSafe(http.data));
+                item = JsonConvert.DeserializeObject<ralviliomesL>(GameObjectEx.ToStringSafe(http.data)) ?? throw new JsonException("no data");
                 fromNet = true;
             }
             catch

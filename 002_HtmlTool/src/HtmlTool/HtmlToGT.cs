@@ -53,9 +53,10 @@ namespace HtmlTool
                 var start = strings[i].Length > 10 ? strings[i].Substring(1,9) : strings[i];
                 var end = i < strings.Count - 1 ? (strings[i + 1].Length > 10 ? strings[i + 1].Substring(1, 9) : strings[i + 1]) : "";
                 var start2 = html.IndexOf(start);
-                // If the anchor is not found, IndexOf returns -1 and the search falls back to the
-                // start of the html.
-                start2 = start2 > 0 ? start2 : 0;
+                // The first line's span starts at the start of the html, so an image before the
+                // first line is found too (it follows that line). If the anchor is not found,
+                // IndexOf returns -1 and the search falls back to the start of the html.
+                start2 = i > 0 && start2 > 0 ? start2 : 0;
                 // The last line's span runs to the end of the html.
                 var end2 = i < strings.Count - 1 ? html.IndexOf(end) : html.Length - 1;
                 var j = end2 - start2 > 0  ? end2 - start2: 0;
