@@ -59,6 +59,11 @@ public class ContentTests
         ExecuteEvents.Execute(scroll, data, ExecuteEvents.endDragHandler);
     }
 
+    static List<ItemData> FeedItems(DataCuoluoMgr mgr)
+    {
+        return Enumerable.Range(0, mgr.ItemCount).Select(mgr.GetItemDatasByIndex).SelectMany(b => (b.leftD ?? new List<ItemData>()).Concat(b.rightD ?? new List<ItemData>())).ToList();
+    }
+
     static IEnumerable<string> FeedIds(string screen)
     {
         var mgr = Screen(screen)?.GetComponentInChildren<DataCuoluoMgr>();
@@ -97,6 +102,23 @@ public class ContentTests
         App.Wait(1f);
         Assert.Equal(19, FeedIds("pt_kanjia").Count());
 
+        // 下一页排好时上一页最后的头像还在加载：它仍归上一页的那张卡片
+        var before = FeedItems(mgr);
+        var three = before.Take(3).Select(d => d.mKanjiames).ToList();
+        mgr.Add(new kanjia { list = three }, () => mgr.Add(new kanjia { list = three.Take(1).ToList() }, null));
+        App.Until(() => FeedItems(mgr).Count == before.Count + 4);
+        App.Wait(1f);
+        Assert.All(FeedItems(mgr).Except(before), d => Assert.NotNull(d.mImgHead));
+
+        // 回收的卡片换了数据：上一份数据的图片晚到，也不盖过这一份的
+        var card = Screen("pt_kanjia").GetComponentsInChildren<Item_KJ>().First();
+        var shown = FeedItems(mgr).Last(d => d.mImg != null && d.mImgHead != null);
+        card.Init(new ItemData(new kanjiames { name = "x", hot_number = "1", cover_img = "http://img.homeapp.example/design/1201_2_600x450.png", img = "http://img.homeapp.example/designer/2001_photo_400x400.png" }));
+        card.Init(shown);
+        App.Wait(1f);
+        Assert.Same(shown.mImg, card.rawImage.texture);
+        Assert.Same(shown.mImgHead, card.headImg.texture);
+
         Host.Click("防腐木地板，花箱与户外灯串。");
         App.Until(() => Texts("pt_kanjiacase").Contains("观景露台花园"));
     }
@@ -106,7 +128,28 @@ public class ContentTests
     public void CaseShowsHeaderCarouselAndListAndOpensTheAuthor()
     {
         Home();
-        Host.Click("客厅与餐厅打通，白墙配原木色，收纳藏进墙里。");
+        // 案例还没到就点作者：作者页打开而不抛异常，返回仍回到案例
+        var errors = new List<string>();
+        Application.LogCallback log = (text, stack, type) =>
+        {
+            if (type == LogType.Exception) errors.Add(text);
+        };
+        Application.logMessageReceived += log;
+        try
+        {
+            Host.Click("客厅与餐厅打通，白墙配原木色，收纳藏进墙里。");
+            App.Until(() => Screen("pt_kanjiacase") != null);
+            Host.Click("AuthorB");
+            App.Until(() => Screen("pt_kanjiaauthor") != null);
+            App.Wait(1f);
+        }
+        finally
+        {
+            Application.logMessageReceived -= log;
+        }
+        Assert.Empty(errors);
+        Host.Click("返回");
+        App.Until(() => Screen("pt_kanjiaauthor") == null);
         App.Until(() => Texts("pt_kanjiacase").Contains("89㎡现代简约两居") && Rows("pt_kanjiacase").Length > 1);
         var texts = Texts("pt_kanjiacase");
         Assert.Contains("杭州 | 资深设计师", texts);
@@ -175,6 +218,13 @@ public class ContentTests
         Func<Item_KJAuthorCase, string> name = c => c.objNameT.text;
         Assert.Equal(10, AllRows("pt_kanjiaauthor", name).Count);
 
+        // 上拉的回答未到时页面重开（InitPC）：这个回答不再追加，页数也不前进
+        var list = Screen("pt_kanjiaauthor").GetComponentInChildren<Scroll_LoadMoreDownAuthor>();
+        PullUp("pt_kanjiaauthor");
+        list.InitPC(false);
+        App.Wait(1f);
+        Assert.Equal(10, AllRows("pt_kanjiaauthor", name).Count);
+
         PullUp("pt_kanjiaauthor");
         App.Until(() => Texts("pt_kanjiaauthor").Contains("观景露台花园"));
         var cases = AllRows("pt_kanjiaauthor", name);
@@ -198,6 +248,11 @@ public class ContentTests
         App.Until(() => AllRows("pt_kanjiaauthor", name).Count == 10);
         PullUp("pt_kanjiaauthor");
         App.Until(() => AllRows("pt_kanjiaauthor", name).Count == 11);
+
+        // 列表建好后调用者给的回调被调用
+        bool ready = false;
+        list.Init(Screen("pt_kanjiaauthor").GetComponent<PT_KanJiaAuthor>().mCommand.MsgBody() as kanjiacase, new authorCcaseL { list = new List<authorCcase>() }, () => ready = true);
+        Assert.True(ready);
     }
 
     static void Lifestyle()
@@ -218,6 +273,14 @@ public class ContentTests
         Assert.Contains("小户型收纳的五个技巧", texts);
         var pages = Screen("pt_drabevan").GetComponentInChildren<PageScrollDisplay>().pagerect.Pages;
         App.Until(() => pages.Count == 3);
+
+        // 轮播页换了图片：先前那张晚到，也不盖过新的
+        var web = pages[2].GetComponent<Item_PageScrollWeb>();
+        App.Until(() => pages.All(p => p.GetComponent<Item_PageScrollWeb>().rawImage.texture != null));
+        web.Init("http://img.homeapp.example/article/1102_2_640x860.png");
+        web.Init("http://img.homeapp.example/banner/b1_750x360.png");
+        App.Wait(1f);
+        Assert.Equal(750, web.rawImage.texture.width);
         Func<Item_NewText, string> title = t => t.objIntroA.text;
         App.Until(() => AllRows("pt_drabevan", title).Count == 10);
         PullUp("pt_drabevan");
@@ -244,6 +307,16 @@ public class ContentTests
         App.Until(() => Texts("pt_drabevanclassify").Contains("装修攻略") && Rows("pt_drabevanclassify").Length > 2);
         var newest = AllRows("pt_drabevanclassify", title);
         Assert.Equal(new[] { "装修预算怎么分才不超支", "水电改造的验收要点", "瓷砖还是木地板", "吊顶要不要做", "开放式厨房的油烟问题", "装修合同里的七个细节" }, newest);
+
+        // 上拉的回答未到时列表换了（如切到最热）：旧列表的回答不再改动新列表；换好后回调被调用
+        var list = Screen("pt_drabevanclassify").GetComponentInChildren<Scroll_LoadMoreDownSA>();
+        bool ready = false;
+        PullUp("pt_drabevanclassify");
+        list.Init(new List<ralviliomes>(list.mshjnt), () => ready = true);
+        App.Wait(1f);
+        Assert.True(ready);
+        Assert.DoesNotContain("~ 暂无更多数据 ~", Texts("pt_drabevanclassify"));
+
         PullUp("pt_drabevanclassify");
         App.Until(() => Texts("pt_drabevanclassify").Contains("~ 暂无更多数据 ~"));
         Assert.Equal(newest, AllRows("pt_drabevanclassify", title));

@@ -184,6 +184,7 @@ public class DataCuoluoMgr : MonoBehaviour
         for (var i = 0; i < mItemDataSurplus.Count; i++)
         {
             var n = i;
+            var d = mItemDataSurplus[i];
             var mes = mItemDataSurplus[i].mKanjiames;
             // The callback fires even when the image is null, because the count has to reach the
             // total for layout to run.
@@ -208,10 +209,11 @@ public class DataCuoluoMgr : MonoBehaviour
                 }
                 img = null;
             });
-            // Head images are not counted, so layout can run before they arrive.
+            // Head images are not counted, so layout can run before they arrive, even after the
+            // next page has refilled the list; each one goes to the item that asked for it.
             LoadImg(mItemDataSurplus[i].mKanjiames.img, (img) =>
             {
-                mItemDataSurplus[n].mImgHead = img;
+                d.mImgHead = img;
                 img = null;
             });
         }

@@ -78,12 +78,10 @@ public class Item_DrabevanCase : MonoBehaviour
 
     void SetSize()
     {
-        // Scales from the image's current rect size, not the loaded texture size, using the same
-        // fill rule as the other rows.
+        // Scales from the loaded texture's size, using the same fill rule as the other rows.
         var rect1 = img.transform.parent.GetComponent<RectTransform>().rect;
         var size1 = rect1.size;
-        var rect = img.GetComponent<RectTransform>().rect;
-        var size = rect.size;
+        var size = new Vector2(img.texture.width, img.texture.height);
         Vector2 size2 = (size.x / size1.x) > (size.y / size1.y) ? size * size1.y / size.y : size * size1.x / size.x;
 
         img.GetComponent<RectTransform>().sizeDelta = size2;

@@ -50,9 +50,9 @@ public class Item_KJ : MonoBehaviour
         {
             LoadImg(mData.mKanjiames.img, (Texture2D sp) =>
             {
-                // The callback can arrive after this card is destroyed, so the target is checked
-                // before assigning.
-                if (headImg != null)
+                // The callback can arrive after this card is destroyed or re-bound to other data,
+                // so the target and the data are checked before assigning.
+                if (headImg != null && mData == itemData)
                 {
                     headImg.texture = sp;
                 }
@@ -66,7 +66,7 @@ public class Item_KJ : MonoBehaviour
         {
             LoadImg(mData.mKanjiames.cover_img, (Texture2D sp) =>
             {
-                if (rawImage != null)
+                if (rawImage != null && mData == itemData)
                 {
                     rawImage.texture = sp;
                     // Heights come from the item data, not the downloaded texture, so the card

@@ -21,15 +21,17 @@ public class Item_KJAuthorMes : MonoBehaviour
     public void Init(authorpersonal _authorpersonal, System.Action action)
     {
         // Skips a null author and the same id already shown, which keeps scroll rebinding from
-        // resizing the item again.
+        // resizing the item again. Each kind forgets the other, so switching back shows it again.
         if (_authorpersonal == null || (mauthorpersonal != null && mauthorpersonal.id == _authorpersonal.id))
         {
             return;
         }
         mauthorpersonal = _authorpersonal;
+        mauthorcompany = null;
         afT.text = "从业年限";
         bfT.text = "擅长空间";
         cObj.SetActive(false);
+        dT.text = "";
         aT.text = mauthorpersonal.des_working_time;
         bT.text = mauthorpersonal.des_style;
         // Personal layout has no third row, so it uses the fixed smaller height.
@@ -54,6 +56,7 @@ public class Item_KJAuthorMes : MonoBehaviour
             return;
         }
         mauthorcompany = _authorcompany;
+        mauthorpersonal = null;
         afT.text = "服务地区";
         bfT.text = "联系电话";
         cObj.SetActive(true);

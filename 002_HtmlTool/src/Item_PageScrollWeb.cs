@@ -64,16 +64,17 @@ public class Item_PageScrollWeb : MonoBehaviour
 
     void LoadImg()
     {
+        var u = imgurl;
         var ie = imageLoad.LoadImageIE(Util.Directory_Cache,"kanjia_A", imgurl, (sp) =>
         {
-            if (sp != null && rawImage != null)
+            if (sp != null && rawImage != null && u == imgurl)
             {
                 rawImage.texture = sp;
                 SetSize(new Vector2(sp.width, sp.height));
             }
         });
-        // Unlike the other rows this load is not stopped on re-bind, so an older load can finish
-        // after a newer one and set its texture.
+        // Unlike the other rows this load is not stopped on re-bind; an older load that finishes
+        // after a newer one is dropped by the url check above.
         X_SingletonMonoBehaviour<TaskMgr>.Instance.AddIEX(new TaskMgr.IEX(ie), 100);
     }
 

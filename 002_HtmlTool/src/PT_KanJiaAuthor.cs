@@ -36,6 +36,11 @@ public class PT_KanJiaAuthor : X_UIBase
     public override void Init()
     {
         kanjiacase kjc = mCommand.MsgBody() as kanjiacase;
+        // No case (e.g. the author button tapped before the case arrived): no author to load.
+        if (kjc == null)
+        {
+            return;
+        }
         // head_type "1" marks a personal author; any other value, including null, is treated as a
         // company.
         isPersonal= kjc.head_type == "1" ? true : false;

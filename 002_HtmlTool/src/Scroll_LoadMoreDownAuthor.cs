@@ -103,6 +103,7 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 		}
 
 		isInit = false;
+		action?.Invoke();
 	}
 
 	public void Init(kanjiacase _kanjiacase, authorCcaseL _kanjia, Action action = null)
@@ -133,6 +134,7 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 		}
 
 		isInit = false;
+		action?.Invoke();
 	}
 	public void UpdateGoods(authorPcaseL _kanjia)
 	{
@@ -370,6 +372,11 @@ public class Scroll_LoadMoreDownAuthor : MonoBehaviour
 		{
 			// 个人与公司的作品各自请求，取到的追加到列表（UpdateGoods）
 			Action<int, Action> loaded = (count, append) => {
+				// 等待中页面重开（InitPC 把提示行复位）：这是上一次的回答，丢掉
+				if (mLoadingTipStatus != LoadingTipStatus.WaitLoad)
+				{
+					return;
+				}
 				// A null or empty result counts as no more data and leaves the state at WaitLoad,
 				// which blocks further pull-to-load.
 				if (count == 0)

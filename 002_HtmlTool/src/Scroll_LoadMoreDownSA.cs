@@ -64,6 +64,7 @@ public class Scroll_LoadMoreDownSA : MonoBehaviour {
         }
 
         isInit = false;
+        action?.Invoke();
     }
     
 
@@ -239,6 +240,9 @@ public class Scroll_LoadMoreDownSA : MonoBehaviour {
                 // Asks for page + 1 with mLoadMoreCount items; page advances only inside the
                 // callback, after the reply arrives.
                 GetComponentInParent<PT_DrabeVanClassify>().LoadNewtext((shj)=> {
+                    // 等待中换了列表（Init 把提示行复位）：这是旧列表的回答，丢掉
+                    if (mLoadingTipStatus != LoadingTipStatus.WaitLoad)
+                        return;
                     // UpdateGoods appends nothing on null, and appends nothing for an empty list,
                     // so mCount is unchanged in both cases.
                     UpdateGoods(shj);
