@@ -385,12 +385,14 @@ public class HttPItemX
                 // Bytes downloaded without error are cached under savePath before loading, so the
                 // next call with localFirst reads the local copy.
                 if (www.error == null)
-                using (FileStream stream = new FileStream(savePath, FileMode.Create, FileAccess.ReadWrite))
                 {
-                    stream.Write(www.downloadHandler.data, 0, www.downloadHandler.data.Length);
-                    stream.Close();
-                    stream.Dispose();
-                    yield return new WaitForEndOfFrame();
+                    using (FileStream stream = new FileStream(savePath, FileMode.Create, FileAccess.ReadWrite))
+                    {
+                        stream.Write(www.downloadHandler.data, 0, www.downloadHandler.data.Length);
+                        stream.Close();
+                        stream.Dispose();
+                        yield return new WaitForEndOfFrame();
+                    }
                 }
             }
         }
