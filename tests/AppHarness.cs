@@ -1,5 +1,6 @@
 extern alias server;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -79,6 +80,23 @@ public static class App
     public static void Wait(float seconds) { float end = Time.time + seconds; EngineLoop.RunUntil(() => Time.time >= end, 60f); }
 
     public static GameObject Find(string target) { return Host.Find(target); }
+
+    // run 期间记下的日志：文字与类型
+    public static List<(string text, LogType type)> Logs(Action run)
+    {
+        var logs = new List<(string text, LogType type)>();
+        Application.LogCallback log = (text, stack, type) => logs.Add((text, type));
+        Application.logMessageReceived += log;
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Application.logMessageReceived -= log;
+        }
+        return logs;
+    }
 
     // 激活的界面上显示的全部文字
     public static string[] Texts(GameObject root = null)

@@ -298,10 +298,7 @@ public class ArTests : IDisposable
     [Fact]
     public void LeavingWhileTheModelLoadsOrABrokenModelPlacesNothingAndRaisesNothing()
     {
-        var errors = new List<string>();
-        Application.LogCallback onLog = (m, s, t) => { if (t == LogType.Exception) errors.Add(m); };
-        Application.logMessageReceived += onLog;
-        try
+        var logs = App.Logs(() =>
         {
             OpenAr(false);
             OpenPicker();
@@ -316,12 +313,8 @@ public class ArTests : IDisposable
             App.Until(() => File.Exists(ModelCache(1001)));
             App.Wait(1f);
             Assert.Empty(Placed());
-            Assert.Empty(errors);
-        }
-        finally
-        {
-            Application.logMessageReceived -= onLog;
-        }
+        });
+        Assert.Empty(logs.Where(l => l.type == LogType.Exception));
     }
 
     [Fact]

@@ -129,25 +129,15 @@ public class ContentTests
     {
         Home();
         // 案例还没到就点作者：作者页打开而不抛异常，返回仍回到案例
-        var errors = new List<string>();
-        Application.LogCallback log = (text, stack, type) =>
-        {
-            if (type == LogType.Exception) errors.Add(text);
-        };
-        Application.logMessageReceived += log;
-        try
+        var logs = App.Logs(() =>
         {
             Host.Click("客厅与餐厅打通，白墙配原木色，收纳藏进墙里。");
             App.Until(() => Screen("pt_kanjiacase") != null);
             Host.Click("AuthorB");
             App.Until(() => Screen("pt_kanjiaauthor") != null);
             App.Wait(1f);
-        }
-        finally
-        {
-            Application.logMessageReceived -= log;
-        }
-        Assert.Empty(errors);
+        });
+        Assert.Empty(logs.Where(l => l.type == LogType.Exception));
         Host.Click("返回");
         App.Until(() => Screen("pt_kanjiaauthor") == null);
         App.Until(() => Texts("pt_kanjiacase").Contains("89㎡现代简约两居") && Rows("pt_kanjiacase").Length > 1);

@@ -13,22 +13,12 @@ public class HotfixTests
     [Fact]
     public void StartLoadsHotDllWhoseHotfixFieldCallsTheOriginal()
     {
-        var errors = new List<string>();
-        Application.LogCallback log = (text, stack, type) =>
-        {
-            if (type == LogType.Exception || text.StartsWith("hotMgr")) errors.Add(text);
-        };
-        Application.logMessageReceived += log;
-        try
+        var logs = App.Logs(() =>
         {
             App.Boot(true);
             App.Until(() => GameObject.Find("uiroot/panel/pt_ps_a") != null);
-        }
-        finally
-        {
-            Application.logMessageReceived -= log;
-        }
-        Assert.Empty(errors);
+        });
+        Assert.Empty(logs.Where(l => l.type == LogType.Exception || l.text.StartsWith("hotMgr")));
 
         // 载入的 hot 程序集（每次启动都新载入一份，取最后一份）
         Assembly hot = AppDomain.CurrentDomain.GetAssemblies().Last(a => a.GetName().Name == "hot");

@@ -347,7 +347,8 @@ public class PartsTests
         {
             Assert.Equal(lu.strs[(lu.strs.IndexOf(shown[i - 1]) + 1) % 3], shown[i]);
         }
-        Assert.Equal(3, seen.Count);        // 地面贴片：建在 CutRoot 下，换贴图后平铺并可移动纹理
+        Assert.Equal(3, seen.Count);
+        // 地面贴片：建在 CutRoot 下，换贴图后平铺并可移动纹理
         new GameObject("CutRoot");
         var quad = new Quad().QuadGameobj;
         Assert.Equal("CutRoot", quad.transform.parent.name);
